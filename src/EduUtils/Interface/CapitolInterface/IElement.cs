@@ -1,0 +1,14 @@
+namespace EduUtils.Interface.CapitolInterface
+{
+    public enum CapElementType
+    {
+        LESSON, GAME
+    }
+
+    public interface IElement
+    {
+        CapElementType getElementType();
+        int getElementID();
+        bool isSameElementMetadata(IElement b);
+    }
+}

@@ -1,0 +1,7 @@
+namespace EduUtils.Interface
+{
+    public interface IStarsScoreGeter
+    {
+        int GetScore(int originalScore);
+    }
+}

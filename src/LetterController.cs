@@ -1,0 +1,17 @@
+using UnityEngine;
+using EduUtils.Visual;
+using EduUtils.Interface;
+using EduUtils.Sound;
+
+using EduUtils.Neptune;
+using DG.Tweening;
+using EduUtils.Events;
+
+public class LetterController : MonoBehaviour{
+
+    public bool dontChangeReadProperty;
+    /// <summary>
+    /// Readable by default unless changed in the inspector.
+    /// </summary>
+    public bool canBeRead = true;
+}
