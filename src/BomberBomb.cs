@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using System.Collections;
 using System.Collections.Generic;
-using EduUtils;
 using EduUtils.Visual;
 using DG.Tweening;
 

@@ -76,7 +76,7 @@ public class FindTheCaveExit : MainGameScript
 
     void AnswerClicked(ObjectSequence target, EduUtils.Events.MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown)
+        if (type == MouseEventType.DOWN)
         {
             if (canClickAnswer)
             {
@@ -171,7 +171,7 @@ public class FindTheCaveExit : MainGameScript
 
     void HudButtonClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown)
+        if (type == MouseEventType.DOWN)
         {
             // Only reacts while answers are clickable, which also stops reopening during a walk or
             // hud animation.

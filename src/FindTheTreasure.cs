@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using EduUtils.GameUtil;
-using EduUtils;
 using EduUtils.Interface;
 using EduUtils.Visual;
 using EduUtils.Sound;

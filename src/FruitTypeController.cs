@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using EduUtils.Events;
-using EduUtils;
 
 public class FruitTypeController : MonoBehaviour
 {

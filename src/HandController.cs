@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils;
 using EduUtils.Events;
 
 /// <summary>
@@ -33,7 +32,7 @@ public class HandController : MonoBehaviour
 
 	void HandClicked (GameObject target, EduUtils.Events.MouseEventType type)
 	{
-		if (type == EduUtils.Events.MouseEventType.MOUSE_DOWN)
+		if (type == EduUtils.Events.MouseEventType.DOWN)
 			if (canClick)
 				HandPushed ();
 	}

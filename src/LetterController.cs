@@ -3,7 +3,6 @@ using EduUtils.Visual;
 using EduUtils.Interface;
 using EduUtils.Sound;
 
-using EduUtils.Neptune;
 using DG.Tweening;
 using EduUtils.Events;
 

@@ -28,7 +28,7 @@ public class MagnetController : MonoBehaviour
 
 	void ButtonClicked (ObjectSequence target, EduUtils.Events.MouseEventType type)
 	{
-		if (type == EduUtils.Events.MouseEventType.MOUSE_DOWN)
+		if (type == EduUtils.Events.MouseEventType.DOWN)
 		{
 			int currentIndex = (int)target.CurrentChildIndex; 
 

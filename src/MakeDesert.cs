@@ -100,7 +100,7 @@ public class MakeDesert : MainGameScript
 	{
 		// Items already clicked wrongly for this step are ignored, so one wrong item costs at most
 		// one life.
-		if (type == MouseEventType.MouseDown && canClick && !alreadyClicked.Contains(target))
+		if (type == MouseEventType.DOWN && canClick && !alreadyClicked.Contains(target))
 		{
 			string targetName = string.Empty;
 
@@ -271,7 +271,7 @@ public class MakeDesert : MainGameScript
 	/// </summary>
 	private void FormClicked (GameObject target, EduUtils.Events.MouseEventType type)
 	{
-		if (type == EduUtils.Events.MouseEventType.MouseDown && canClick && !alreadyClicked.Contains(target))
+		if (type == EduUtils.Events.MouseEventType.DOWN && canClick && !alreadyClicked.Contains(target))
 		{		
 			if(target.name == selectedRecipe.recipeItems[0].name)
 			{

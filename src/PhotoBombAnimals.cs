@@ -137,7 +137,7 @@ public class PhotoBombAnimals : MainGameScript
 
     void PhotoButtonClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown)
+        if (type == MouseEventType.DOWN)
         {
             if (canClick)
             {
@@ -266,7 +266,7 @@ public class PhotoBombAnimals : MainGameScript
 
     void RelistenButtonClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown)
+        if (type == MouseEventType.DOWN)
         {
             if (canClick)
             {

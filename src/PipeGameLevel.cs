@@ -122,7 +122,7 @@ public class PipeGameLevel : MonoBehaviour
 	private void interactiveElementClick(PipeElement target, EduUtils.Events.MouseEventType type)
 	{
 		// Clicks are ignored after the time runs out or after the path is done.
-		if(type==EduUtils.Events.MouseEventType.MouseLeftClick && this.canClick && !this.isComplete)
+		if(type==EduUtils.Events.MouseEventType.CLICK && this.canClick && !this.isComplete)
 		{
 			if (this.DoSound!=null)
 				this.DoSound(2);

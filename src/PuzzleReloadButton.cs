@@ -29,7 +29,7 @@ public class PuzzleReloadButton : MonoBehaviour
     {
         // canClick is never set back to true. Reloading replaces the scene, and the isLoading
         // check blocks a click while a load is already running.
-        if (type == MouseEventType.OnMouseDown && canClick && !Navigator.getInstance().isLoading)
+        if (type == MouseEventType.DOWN && canClick && !Navigator.getInstance().isLoading)
         {
             canClick = false;
             Navigator.getInstance().LoadLevel(Navigator.getInstance().currentScene);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using EduUtils;
 using EduUtils.Interface;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
@@ -97,7 +96,7 @@ public class QuestionAndAnswer : MainGameScript
     }
     private void RedButtonClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown && canRedButtonClick)
+        if (type == MouseEventType.DOWN && canRedButtonClick)
         {
             // This cancels Ali's pending AliPressButton, so the player takes the buzzer.
             CancelInvoke();
@@ -120,7 +119,7 @@ public class QuestionAndAnswer : MainGameScript
     }
     void AnswerClicked(ObjectSequence target, MouseEventType type)
     {
-        if(type == MouseEventType.MouseDown && canClick && !alreadyClicked.Contains(target))
+        if(type == MouseEventType.DOWN && canClick && !alreadyClicked.Contains(target))
         {
             canClick = false;
             int idx = System.Array.IndexOf(answers, target);

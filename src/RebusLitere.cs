@@ -76,7 +76,7 @@ public class RebusLitere : MainGameScript
     {
         // A picture that was already judged wrong stays blocked until a grid tile is toggled,
         // because every tile click replaces the list.
-        if (type == MouseEventType.OnMouseDown && canClick && canBookImageClick && !alreadyClicked.Contains(target))
+        if (type == MouseEventType.DOWN && canClick && canBookImageClick && !alreadyClicked.Contains(target))
         {
             int bookIndex = System.Array.IndexOf(bookImages, target);
             int bookChildIndex = (int)target.CurrentChildIndex;
@@ -362,7 +362,7 @@ public class RebusLitere : MainGameScript
 
     private void GridCellClicked(ObjectSequence target, MouseEventType type)
     {
-        if (type == MouseEventType.OnMouseDown && canClick)
+        if (type == MouseEventType.DOWN && canClick)
         {
             sManager.Play(clickFXClip);
             // Any tile click clears the blocked pictures, letting the player try them again with

@@ -103,7 +103,7 @@ public class RecipeController : MonoBehaviour
 	
 	private void RecipeClicked (GameObject target, MouseEventType type)
 	{
-		if (type == MouseEventType.MouseDown && RecipeControllerClicked != null)
+		if (type == MouseEventType.DOWN && RecipeControllerClicked != null)
 		{
 			if(DoClickSound != null)
 				DoClickSound();

@@ -7,7 +7,6 @@ using EduUtils.Sound;
 using EduUtils.Events;
 using System.Collections.Generic;
 
-using EduUtils.Neptune;
 
 public class RocketCoordinateGame : MainGameScript
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using EduUtils;
 using EduUtils.Visual;
 using EduUtils.Sound;
 using EduUtils.Events;
@@ -119,7 +118,7 @@ public class RotatingImagePuzzle : MainGameScript
 	/// </summary>
 	private void RotateButtonClicked(GameObject target,MouseEventType type)
 	{
-		if(type==MouseEventType.MouseLeftClick && canClick)
+		if(type==MouseEventType.CLICK && canClick)
 		{
 			if (this.currentImagePiece==null)
 			{
@@ -179,7 +178,7 @@ public class RotatingImagePuzzle : MainGameScript
 
 	private void PuzzleImagePieceClicked(GameObject target,MouseEventType type)
 	{
-		if (type==MouseEventType.MouseLeftClick && this.canClick)
+		if (type==MouseEventType.CLICK && this.canClick)
 		{
 			// A slot already clicked wrongly for this piece costs no second life.
 			if (alreadyClicked.Contains(target))

@@ -80,7 +80,7 @@ public class SwapPuzzle : MainGameScript
     {
         // Only a mouse-up counts, and only while no animation is running and a swap has been made
         // since the last wrong answer.
-        if ((type == MouseEventType.MEvent_Up) && canClick && canSendButtonClick)
+        if ((type == MouseEventType.UP) && canClick && canSendButtonClick)
         {
             // Further clicks are blocked at once; NextRound, BadClickAnimDone or die decides when
             // input comes back.
@@ -266,7 +266,7 @@ public class SwapPuzzle : MainGameScript
 
     void PictureClicked(ObjectSequence target, MouseEventType type)
     {
-        if ((type == MouseEventType.MEvent_Up) && canClick)
+        if ((type == MouseEventType.UP) && canClick)
         {
             sManager.Play(clickFXClip);
             // Clicks are split by where the picture sits: a side picture and a grid picture swap

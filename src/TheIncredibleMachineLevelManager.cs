@@ -1,5 +1,4 @@
 using DG.Tweening;
-using EduUtils;
 using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Interface;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using EduUtils.Visual;
 using EduUtils.GameUtil;
-using EduUtils;
 using EduUtils.Events;
 
 /// <summary>

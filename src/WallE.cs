@@ -3,7 +3,6 @@ using UnityEngine.Events;
 using System;
 using System.Collections.Generic;
 using EduUtils.Visual;
-using EduUtils;
 using EduUtils.GameUtil;
 using EduUtils.Events;
 using DG.Tweening;
@@ -54,7 +53,7 @@ public class WallE : MonoBehaviour
     {
         // A bin that was already answered wrongly ignores further clicks until the next correct
         // drop clears the list.
-        if(type == MouseEventType.MouseDown && canClick && !alreadyClicked.Contains(target))
+        if(type == MouseEventType.DOWN && canClick && !alreadyClicked.Contains(target))
         {
             int trashCanIndex = Array.IndexOf(trashCans, target);
             // A bin whose cover shows child 0 does not react to clicks.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils;
 using EduUtils.Interface;
 using EduUtils.GameUtil;
 using EduUtils.Visual;

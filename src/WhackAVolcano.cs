@@ -47,7 +47,7 @@ public class WhackAVolcano : MainGameScript
 		// First eruption comes after 2 seconds; later gaps are random between minInterva and
 		// maxInterval.
 		interval = 2;
-		volcanoRandom = Randomizer.CreateRandomizer<RandomizerRules.SemiRandom> (volcanos, false);
+		volcanoRandom = Randomizer.CreateRandomizer<EduUtils.GameUtil.RandomizerRules.SemiRandom> (volcanos, false);
 		StartCoroutine (explodeVolcano ());
 
 
@@ -70,7 +70,7 @@ public class WhackAVolcano : MainGameScript
 
 	private void volcanoClick(VolcanoMole target ,MouseEventType type)
 	{
-		if (type == MouseEventType.MouseDown && canClick && !target.explosionClicked) {
+		if (type == MouseEventType.DOWN && canClick && !target.explosionClicked) {
 
 			target.explosionClicked = true;
 

@@ -118,7 +118,7 @@ public class XPilot : MonoBehaviour
     /// </summary>
     void ArrowClicked(ObjectSequence target, EduUtils.Events.MouseEventType type)
     {
-        if (type == EduUtils.Events.MouseEventType.MOUSE_DOWN)
+        if (type == EduUtils.Events.MouseEventType.DOWN)
         {
             if (canClick)
             {
@@ -160,7 +160,7 @@ public class XPilot : MonoBehaviour
     /// </summary>
     void NumberClicked(ObjectSequence target, EduUtils.Events.MouseEventType type)
     {
-        if (type == EduUtils.Events.MouseEventType.MOUSE_DOWN)
+        if (type == EduUtils.Events.MouseEventType.DOWN)
         {
             if (canClick)
             {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using EduUtils.Game;
 using EduUtils.Interface;
 using EduUtils.Events;
 using EduUtils.Sound;

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace EduUtils.Interface
+{
+    /// <summary>
+    /// The base of every mini-game's main script.
+    /// </summary>
+    public class MainGameScript : MonoBehaviour
+    {
+        public bool gameIsDead;
+
+        /// <summary>
+        /// Ends the game with result 1 when won or 0 when lost, and logs the result.
+        /// </summary>
+        public void die(int result)
+        {
+            this.gameIsDead = true;
+            Debug.Log("die(" + result + ")");
+        }
+    }
+}
