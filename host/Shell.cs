@@ -223,7 +223,7 @@ public class Shell
 
     static void Show(GameObject go)
     {
-        string text = Player.PathOf(go) + " active=" + go.activeInHierarchy + " pos=" + go.transform.position;
+        string text = Player.PathOf(go) + " active=" + go.activeInHierarchy + " pos=" + go.transform.position + " rot=" + go.transform.eulerAngles.z.ToString("F1", Inv);
         ObjectSequence sequence = go.GetComponent<ObjectSequence>();
         if (sequence != null)
         {
@@ -233,6 +233,11 @@ public class Shell
         if (sprite != null)
         {
             text += " color=" + sprite.color + (sprite.enabled ? "" : " hidden") + " layer=" + sprite.sortingLayerName;
+        }
+        UnityEngine.UI.Image image = go.GetComponent<UnityEngine.UI.Image>();
+        if (image != null)
+        {
+            text += " color=" + image.color;
         }
         output.WriteLine(text);
     }

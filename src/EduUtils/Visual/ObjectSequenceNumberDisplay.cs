@@ -36,8 +36,8 @@ namespace EduUtils.Visual
         public virtual void setNumber(int number)
         {
             // Both fields are compared because Update passes currentNumber itself, and only
-            // oldCurrentNumber shows what was last drawn.
-            if (number == currentNumber && oldCurrentNumber == number)
+            // oldCurrentNumber shows what was last drawn; reDraw forces the draw all the same.
+            if (number == currentNumber && oldCurrentNumber == number && !reDraw)
             {
                 return;
             }
