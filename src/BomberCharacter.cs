@@ -147,7 +147,7 @@ public abstract class BomberCharacter : MonoBehaviour
 
         canMove = true;
 
-        if (currentPosition.hasFire)
+        if (currentPosition.hasFire && !isDead)
         {
             Kill();
         }

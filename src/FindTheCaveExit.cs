@@ -270,7 +270,7 @@ public class FindTheCaveExit : MainGameScript
     {
         canClick = false;
         Debug.Log("RAN OUT OF TIME");
-        // Time running out costs a life; a new question follows even when the game has just ended.
+        // Time running out costs a life; a new question follows unless that was the last life.
         if (lifeHud.decreaseLifes() == 0)
         {
             canClick = false;
@@ -278,6 +278,7 @@ public class FindTheCaveExit : MainGameScript
             clockArrow.DOKill();
             Debug.Log("END GAME BAD");
             die(0);
+            return;
         }
         isHudOpen = false;
         hud.position = hudButton.transform.position;

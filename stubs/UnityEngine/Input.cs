@@ -17,6 +17,7 @@ namespace UnityEngine
 
         internal static void Clear()
         {
+            mousePosition = Vector3.zero;
             button = lastButton = frameButton = false;
             keys.Clear();
             lastKeys.Clear();

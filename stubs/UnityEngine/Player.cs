@@ -85,7 +85,9 @@ namespace UnityEngine
             toDestroy.Clear();
             DG.Tweening.TweenRunner.Clear();
             Input.Clear();
+            Physics2D.touching.Clear();
             Time.timeScale = 1;
+            Time.time = Time.unscaledTime = 0;
             activeScene = name;
             deferAwake++;
             try
@@ -145,14 +147,7 @@ namespace UnityEngine
             Time.unscaledTime += Time.frameTime;
             Time.time += Time.deltaTime;
             Input.BeginFrame();
-            if (Time.timeScale > 0)
-            {
-                Send(Live(), "FixedUpdate");
-                Physics2D.Simulate(Time.deltaTime);
-            }
-            Input.SendMouseMessages();
-            List<Behaviour> live = Live();
-            foreach (Behaviour b in live)
+            foreach (Behaviour b in Live())
             {
                 if (!b.started && Alive(b))
                 {
@@ -160,7 +155,13 @@ namespace UnityEngine
                     Call(b, "Start");
                 }
             }
-            Send(live, "Update");
+            if (Time.timeScale > 0)
+            {
+                Send(Live(), "FixedUpdate");
+                Physics2D.Simulate(Time.deltaTime);
+            }
+            Input.SendMouseMessages();
+            Send(Live(), "Update");
             foreach (Invocation i in invokes.ToList())
             {
                 if (invokes.Contains(i) && Time.time + 1e-4f >= i.due && Alive(i.owner))
