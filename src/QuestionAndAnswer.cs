@@ -156,6 +156,7 @@ public class QuestionAndAnswer : MainGameScript
                 }
                 else
                 {
+                    clockArrow.DOKill();
                     Invoke("EndTurn", 1.0f);
                 }
                 
@@ -174,11 +175,8 @@ public class QuestionAndAnswer : MainGameScript
     }
     void UpdateScoreSequences(ObjectSequence[] scoreNumbers, int score)
     {
-        // Only the last digit object is set, and it is capped at 9. For example, one correct
-        // answer at 600 points displays 9.
-        if (score > 9)
-            score = 9;
-        scoreNumbers[scoreNumbers.Length - 1].setCurrentChildIndex(score);
+        for (int i = scoreNumbers.Length - 1; i >= 0; i--, score /= 10)
+            scoreNumbers[i].setCurrentChildIndex(score % 10);
     }
     void putQ()
     {
