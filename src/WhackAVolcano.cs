@@ -57,7 +57,7 @@ public class WhackAVolcano : MainGameScript
 	private void volcanoDone (VolcanoMole mole)
 	{
 		// An eruption that ended without a click counts as missed.
-		if (!mole.explosionClicked) {
+		if (!mole.explosionClicked && !gameIsDead) {
 			sManager.Play (badFXClip);
 			if (lifeHud.decreaseLifes () == 0) {
 				canClick = false;

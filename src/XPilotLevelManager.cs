@@ -122,7 +122,7 @@ public class XPilotLevelManager : MainGameScript
             currentLevelIndex++;
             addNextLevel();
         }
-        else
+        else if (!gameIsDead)
         {
             // Invoke by name, so the method name must stay "restartLevel".
             Invoke("restartLevel", levelDelay);
