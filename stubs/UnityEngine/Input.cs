@@ -33,7 +33,6 @@ namespace UnityEngine
             frameKeys = new HashSet<KeyCode>(keys);
         }
 
-        public static bool GetMouseButton(int b) { return b == 0 && frameButton; }
         public static bool GetMouseButtonDown(int b) { return b == 0 && frameButton && !lastButton; }
         public static bool GetMouseButtonUp(int b) { return b == 0 && !frameButton && lastButton; }
         public static bool GetKey(KeyCode key) { return frameKeys.Contains(key); }

@@ -11,7 +11,7 @@ namespace UnityEngine
         [SerializeField]
         internal bool isSimulated = true;
         public bool isKinematic;
-        public float gravityScale = 1, mass = 1;
+        public float gravityScale = 1;
         public RigidbodyConstraints2D constraints;
         public Vector2 velocity;
 
@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force)
         {
-            velocity = velocity + force * (1f / mass) * Time.fixedDeltaTime;
+            velocity = velocity + force * Time.fixedDeltaTime;
         }
     }
 
@@ -72,8 +72,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 
     public static class Physics2D
@@ -174,8 +172,8 @@ namespace UnityEngine
             }
             else
             {
-                Player.SendToScripts(a.gameObject, "OnCollisionEnter2D", new Collision2D { collider = b, otherCollider = a });
-                Player.SendToScripts(b.gameObject, "OnCollisionEnter2D", new Collision2D { collider = a, otherCollider = b });
+                Player.SendToScripts(a.gameObject, "OnCollisionEnter2D", new Collision2D { collider = b });
+                Player.SendToScripts(b.gameObject, "OnCollisionEnter2D", new Collision2D { collider = a });
             }
         }
 

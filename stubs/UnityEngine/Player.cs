@@ -87,7 +87,7 @@ namespace UnityEngine
             Input.Clear();
             Physics2D.touching.Clear();
             Time.timeScale = 1;
-            Time.time = Time.unscaledTime = 0;
+            Time.time = 0;
             activeScene = name;
             deferAwake++;
             try
@@ -144,7 +144,6 @@ namespace UnityEngine
         public static void Step()
         {
             frame++;
-            Time.unscaledTime += Time.frameTime;
             Time.time += Time.deltaTime;
             Input.BeginFrame();
             foreach (Behaviour b in Live())

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public const int pixelWidth = 1024, pixelHeight = 768;
         public float orthographicSize = 5;
-        public bool orthographic = true;
 
         public static Camera main
         {
@@ -54,7 +53,6 @@ namespace UnityEngine
         [SerializeField]
         internal bool isEnabled = true;
         public string sortingLayerName = "Default";
-        public int sortingOrder;
 
         public bool enabled
         {

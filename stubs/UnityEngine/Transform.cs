@@ -115,11 +115,6 @@ namespace UnityEngine
             localRot = localRot * Quaternion.Euler(eulers);
         }
 
-        public void Rotate(float x, float y, float z)
-        {
-            Rotate(new Vector3(x, y, z));
-        }
-
         public IEnumerator GetEnumerator()
         {
             return new List<Transform>(children).GetEnumerator();
