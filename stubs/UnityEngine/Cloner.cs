@@ -14,12 +14,11 @@ namespace UnityEngine
         {
             GameObject source = original is GameObject ? original as GameObject : (original as Component).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            List<GameObject> made = new List<GameObject>();
             GameObject root;
             Player.deferAwake++;
             try
             {
-                root = CloneObject(source.transform, map, made).gameObject;
+                root = CloneObject(source.transform, map).gameObject;
                 foreach (KeyValuePair<Object, Object> pair in map)
                 {
                     if (pair.Key is Component && !(pair.Key is Transform))
@@ -43,7 +42,7 @@ namespace UnityEngine
             return (T)map[original];
         }
 
-        static Transform CloneObject(Transform t, Dictionary<Object, Object> map, List<GameObject> made)
+        static Transform CloneObject(Transform t, Dictionary<Object, Object> map)
         {
             GameObject go = new GameObject(t.gameObject.name);
             go.active = t.gameObject.active;
@@ -64,7 +63,7 @@ namespace UnityEngine
             }
             foreach (Transform child in t.children)
             {
-                CloneObject(child, map, made).SetParent(go.transform, false);
+                CloneObject(child, map).SetParent(go.transform, false);
             }
             return go.transform;
         }

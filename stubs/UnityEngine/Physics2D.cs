@@ -98,11 +98,6 @@ namespace UnityEngine
             return all;
         }
 
-        static bool Moves(Rigidbody2D body)
-        {
-            return body != null && body.simulated && body.gameObject.activeInHierarchy;
-        }
-
         internal static void Simulate(float dt)
         {
             List<Collider2D> all = All();
@@ -110,7 +105,7 @@ namespace UnityEngine
             foreach (GameObject go in Player.objects.ToList())
             {
                 Rigidbody2D body = go.GetComponent<Rigidbody2D>();
-                if (!Moves(body) || !go.activeInHierarchy)
+                if (body == null || !body.simulated || !go.activeInHierarchy)
                 {
                     continue;
                 }
@@ -124,7 +119,7 @@ namespace UnityEngine
                     body.velocity = body.velocity + gravity * body.gravityScale * dt;
                 }
                 List<Collider2D> own = all.Where(c => !c.isTrigger && c.attachedRigidbody == body).ToList();
-                List<Collider2D> solid = all.Where(c => !c.isTrigger && c.attachedRigidbody != body && (c.attachedRigidbody == null || c.attachedRigidbody.simulated)).ToList();
+                List<Collider2D> solid = all.Where(c => !c.isTrigger && c.attachedRigidbody != body).ToList();
                 MoveAxis(body, own, solid, new Vector3(body.velocity.x * dt, 0, 0), blocked, true);
                 MoveAxis(body, own, solid, new Vector3(0, body.velocity.y * dt, 0), blocked, false);
             }
@@ -134,9 +129,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    bool active = (ra == null || ra.simulated) && (rb == null || rb.simulated);
-                    if ((a.isTrigger || b.isTrigger) && active && ra != rb)
+                    if ((a.isTrigger || b.isTrigger) && a.attachedRigidbody != b.attachedRigidbody)
                     {
                         if (a.bounds.Intersects(b.bounds))
                         {
