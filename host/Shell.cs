@@ -16,10 +16,22 @@ public class Shell
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
     static readonly string Help = "commands: click PATH | enter PATH | drag PATH X Y | key KEY [SECONDS] | wait SECONDS | call PATH COMPONENT.METHOD [ARGS] | show PATH | tree [PATH] | quit";
     static TextWriter output;
+    /// <summary>The first die line of the loaded scene's game; null while it plays.</summary>
+    static string result;
 
     static Shell()
     {
-        Player.Printed += line => output.WriteLine(line);
+        Player.Printed += line =>
+        {
+            if (result == null && (line == "die(0)" || line == "die(1)"))
+            {
+                result = line;
+                // The result screen takes the pointer off the game.
+                Player.SetPointer(new Vector3(1e6f, 1e6f, 0));
+                Player.SetButton(false);
+            }
+            output.WriteLine(line);
+        };
         Player.SoundPlayed += clip => output.WriteLine("sound " + clip.name);
         foreach (Type type in typeof(Shell).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(SceneBuilder)) && !t.IsAbstract))
         {
@@ -45,6 +57,7 @@ public class Shell
             return false;
         }
         UnityEngine.Random.InitState(1);
+        result = null;
         Player.LoadScene(scene);
         return true;
     }
@@ -55,6 +68,11 @@ public class Shell
         string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0 || words[0].StartsWith("#"))
         {
+            return true;
+        }
+        if (result != null && new[] { "click", "enter", "drag", "key" }.Contains(words[0]))
+        {
+            output.WriteLine("game over, " + (result == "die(1)" ? "won" : "lost") + " (" + result + "): " + words[0] + " does not reach the game");
             return true;
         }
         try

@@ -97,7 +97,10 @@ public class BomberGameManager : MainGameScript
     void Human_DeathAnimComplete(BomberCharacter human)
     {
         human.DeathAnimComplete -= Human_DeathAnimComplete;
-        currentLevel[0][0].Spawn();
+        if (!gameIsDead)
+        {
+            currentLevel[0][0].Spawn();
+        }
     }
     
     void Update()

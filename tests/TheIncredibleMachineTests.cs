@@ -27,7 +27,7 @@ public class TheIncredibleMachineTests
     }
 
     [Fact]
-    public void LostBallsStayLostOnReplayAndEveryFifthCostsAHeart()
+    public void LostBallsStayLostOnReplayEveryFifthCostsAHeartAndTheLostGameTakesNoInput()
     {
         Play play = Level1().Do("click target", "wait 2.2", "click replay", "wait 0.1");
         Assert.False(Shown("lifeBall_4"));
@@ -43,6 +43,10 @@ public class TheIncredibleMachineTests
             play.Do("click target", "wait 2.2");
         }
         Assert.Equal(1, play.Count("die(0)"));
+        // The game is over: input no longer reaches it, and a later die changes nothing.
+        play.Do("drag bucket 0 -2.5", "click target", "wait 2.5", "call TheIncredibleMachine TheIncredibleMachineLevelManager.die 1");
+        Assert.Equal(1, play.Count("game over, lost (die(0)): click does not reach the game"));
+        Assert.Equal(0, play.Count("die(1)"));
     }
 
     [Fact]
