@@ -321,8 +321,10 @@ public class QuestionAndAnswer : MainGameScript
     {
         if (aliAnswerIndex == goodAnswerIndex)
         {
-            // This drops any pending timed call before the turn ends.
+            // This drops any pending timed call, and stops the clock paused when Ali pressed, before
+            // the turn ends.
             CancelInvoke();
+            clockArrow.DOKill();
             Debug.Log("ALI GOOD CLICK");
             sManager.Play(goodFXClip);
             aliScore += pointsToGive;
@@ -399,17 +401,17 @@ public class QuestionAndAnswer : MainGameScript
     {
         Debug.Log("RAN OUT OF TIME");
         sManager.Play(badFXClip);
+        canClick = false;
+        CancelInvoke();
         if (lifeHud.decreaseLifes() == 0)
         {
             //kill game
-            canClick = false;
-            CancelInvoke();
             Debug.Log("END GAME BAD");
             this.die(0);
             return;
         }
-        // A timeout costs a life and moves on, and it still counts toward toAsk because putQ
-        // increments asked.
+        // A timeout stops clicking, drops pending calls, costs a life and moves on, and it still
+        // counts toward toAsk because putQ increments asked.
         putQ();
     }
 }

@@ -4,8 +4,8 @@ using EduUtils.Visual;
 /// <summary>
 /// QuestionAndAnswer: three hearts, two questions asked, Ali's head (three faces) and hand, the
 /// question sequence and three answer boxes sliding in from off-screen (each box a sequence of
-/// per-question sequences of three answers, the right one at child 0), the red button, two
-/// three-digit score displays, two light bulbs and the clock's arrow.
+/// per-question sequences of three answers, the right one at child 0), the red button, two score
+/// displays with a digit for each of the highest score's, two light bulbs and the clock's arrow.
 /// </summary>
 public class QuestionAndAnswerScene : SceneBuilder
 {
@@ -45,17 +45,18 @@ public class QuestionAndAnswerScene : SceneBuilder
         game.redButton = Sprite("redButton", null, 0, -3).gameObject;
         Box(game.redButton);
         game.redButtonTransform = game.redButton.transform;
-        game.playerScoreNumbers = Digits("playerScore", -5);
-        game.aliScoreNumbers = Digits("aliScore", 3);
+        int digits = (game.pointsToGive * game.toAsk).ToString().Length;
+        game.playerScoreNumbers = Digits("playerScore", -6, digits);
+        game.aliScoreNumbers = Digits("aliScore", 3, digits);
         game.playerLightBulb = Sequence("playerLightBulb", null, 2, -3, -3);
         game.aliLightBulb = Sequence("aliLightBulb", null, 2, 3, -3);
         game.clockArrow = Sprite("clockArrow", null, 0, 4).transform;
     }
 
-    static ObjectSequence[] Digits(string name, float x)
+    static ObjectSequence[] Digits(string name, float x, int count)
     {
-        ObjectSequence[] digits = new ObjectSequence[3];
-        for (int i = 0; i < 3; i++)
+        ObjectSequence[] digits = new ObjectSequence[count];
+        for (int i = 0; i < count; i++)
         {
             digits[i] = Sequence(name + "_" + i, null, 10, x + i, -4);
         }
