@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
@@ -88,20 +87,5 @@ public abstract class SceneBuilder
         ParticleSystem.MainModule main = system.main;
         main.duration = seconds;
         return go.AddComponent<ParticleSystemCleaner>();
-    }
-
-    /// <summary>Sets a private or serialized field, as the inspector would.</summary>
-    protected static void Set(object target, string field, object value)
-    {
-        for (System.Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(target, value);
-                return;
-            }
-        }
-        throw new System.ArgumentException("no field " + field + " on " + target.GetType().Name);
     }
 }

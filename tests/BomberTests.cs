@@ -21,24 +21,18 @@ public class BomberTests
         Assert.Equal(1, play.Count("sound bad"));
         Assert.Equal(1, Play.Get<LifeHUD>("Hearts")._currentLifes);
         Assert.Equal("pad_0_0", Shell.Find("bomber(Clone)").transform.parent.name);
-        play.Do(SecondBomb).Do("key UpArrow", "wait 1", "key RightArrow", "wait 1", "key RightArrow", "wait 1",
-            "key RightArrow", "wait 1", "key DownArrow", "wait 1.1");
-        Assert.NotNull(Shell.Find("level_1(Clone)"));
-        play.Do("key RightArrow", "wait 1");
-        Assert.Equal(1, play.Count("die(1)"));
-        Assert.Equal(1, play.Count("sound bad"));
-    }
-
-    [Fact]
-    public void FlamesReachLengthPadsStopAtGrayAndAfterGreen()
-    {
-        Play play = new Play("Bomber").Do(FirstBomb);
+        // Flames reach their length, stop at gray pads and after a green one.
         Assert.Equal(BomberPad.PadType.Open, Type(1, 0));
         Assert.Equal(BomberPad.PadType.Green, Type(2, 0));
         Assert.Equal(BomberPad.PadType.Green, Type(0, 3));
         play.Do(SecondBomb);
         Assert.Equal(BomberPad.PadType.Green, Type(2, 1));
         Assert.Equal(BomberPad.PadType.Open, Type(0, 3));
+        play.Do("key UpArrow", "wait 1", "key RightArrow", "wait 1", "key RightArrow", "wait 1",
+            "key RightArrow", "wait 1", "key DownArrow", "wait 1.1");
+        Assert.NotNull(Shell.Find("level_1(Clone)"));
+        play.Do("key RightArrow", "wait 1");
+        Assert.Equal(1, play.Count("die(1)"));
         Assert.Equal(1, play.Count("sound bad"));
     }
 

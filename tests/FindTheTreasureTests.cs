@@ -17,12 +17,9 @@ public class FindTheTreasureTests
     }
 
     [Fact]
-    public void FiveRightPicturesWinAndAWrongOneCostsOneHeartOnce()
+    public void FiveRightPicturesWin()
     {
         Play play = new Play("FindTheTreasure").Do("wait 0");
-        string wrong = Wrong();
-        play.Do("click " + wrong, "click " + wrong);
-        Assert.Equal(1, play.Count("sound bad"));
         for (int round = 0; round < 5; round++)
         {
             play.Do("click " + Right(), "wait 2.5");
@@ -32,12 +29,15 @@ public class FindTheTreasureTests
     }
 
     [Fact]
-    public void ThreeWrongPicturesLose()
+    public void AWrongPictureCostsOneHeartOnceAndTheThirdLoses()
     {
         Play play = new Play("FindTheTreasure").Do("wait 0");
         for (int round = 0; round < 3; round++)
         {
-            play.Do("click " + Wrong()).Do("click " + Right(), "wait 2.5");
+            string wrong = Wrong();
+            play.Do("click " + wrong, "click " + wrong);
+            Assert.Equal(round + 1, play.Count("sound bad"));
+            play.Do("click " + Right(), "wait 2.5");
         }
         Assert.Equal(1, play.Count("die(0)"));
     }

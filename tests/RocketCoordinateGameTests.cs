@@ -22,12 +22,9 @@ public class RocketCoordinateGameTests
     }
 
     [Fact]
-    public void WrongAnswerCostsAHeartThenRightAnswersWin()
+    public void RightAnswersWin()
     {
         string first = Board.answers[0].ToString();
-        Enter(first.Substring(1) + first[0]);
-        Assert.Equal(1, play.Count("sound bad"));
-        Assert.Equal(1, game.lifeHud._currentLifes);
         Enter(first);
         Assert.DoesNotContain("die(1)", play.Output);
         Enter(Board.answers[1].ToString());
@@ -45,11 +42,13 @@ public class RocketCoordinateGameTests
     }
 
     [Fact]
-    public void NoHeartsLeftLoses()
+    public void AWrongAnswerCostsAHeartAndNoHeartsLeftLoses()
     {
         string first = Board.answers[0].ToString();
         string wrong = first.Substring(1) + first[0];
         Enter(wrong);
+        Assert.Equal(1, play.Count("sound bad"));
+        Assert.Equal(1, game.lifeHud._currentLifes);
         Enter(wrong);
         Assert.Equal(1, play.Count("die(0)"));
     }

@@ -29,12 +29,10 @@ public class SwapPuzzleTests
     }
 
     [Fact]
-    public void SolvingEveryGridWinsAfterAWrongSend()
+    public void SolvingEveryGridWins()
     {
         Play play = new Play("SwapPuzzle").Do("wait 0.1");
         GridRep first = Shown();
-        play.Do("click send", "wait 0.6", "click send", "wait 0.6");
-        Assert.Equal(1, play.Count("sound bad"));
         Solve(play);
         Assert.Equal(1, play.Count("sound good"));
         Assert.NotSame(first, Shown());

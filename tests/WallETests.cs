@@ -12,40 +12,46 @@ public class WallETests
         play.Do((dx > 0 ? "key RightArrow " : "key LeftArrow ") + Math.Abs(dx / 10).ToString(CultureInfo.InvariantCulture));
     }
 
-    /// <summary>Picks up trash_i, clicks the right bin from afar and the wrong bin twice, then drops it in the right bin.</summary>
-    static void Sort(Play play, int i)
+    /// <summary>
+    /// Picks up trash_i and drops it in the right bin; with mistakes, first clicks the wrong bin twice and
+    /// the right bin from afar.
+    /// </summary>
+    static void Sort(Play play, int i, bool mistakes)
     {
         WalkTo(play, "trash_" + i);
         string kind = Play.Get<ObjectSequence>("carried").CurrentChild.name.Split('_')[1];
-        string wrong = kind == "paper" ? "bin_glass" : "bin_paper";
-        WalkTo(play, wrong);
-        play.Do("click " + wrong, "click " + wrong, "click bin_" + kind);
+        if (mistakes)
+        {
+            string wrong = kind == "paper" ? "bin_glass" : "bin_paper";
+            WalkTo(play, wrong);
+            play.Do("click " + wrong, "click " + wrong, "click bin_" + kind);
+        }
         WalkTo(play, "bin_" + kind);
         play.Do("click bin_" + kind, "wait 1.2");
     }
 
     [Fact]
-    public void SortingBothPiecesWinsAndEachWrongBinCostsOneHeartPerPiece()
+    public void SortingBothPiecesWins()
     {
         Play play = new Play("WallE").Do("wait 0.5");
-        Sort(play, 0);
-        Sort(play, 1);
+        Sort(play, 0, false);
+        Sort(play, 1, false);
         Assert.Equal(2, play.Count("sound pickup"));
-        Assert.Equal(2, play.Count("sound bad"));
         Assert.Equal(2, play.Count("sound good"));
         Assert.Equal(1, play.Count("die(1)"));
-        Assert.Equal(0, play.Count("die(0)"));
     }
 
     [Fact]
-    public void TheBombCostsAHeartAndTheThirdHeartLoses()
+    public void TheBombAndEachWrongBinCostAHeartOncePerPieceAndTheThirdHeartLoses()
     {
         Play play = new Play("WallE").Do("wait 0.5");
         WalkTo(play, "bomb");
         Assert.Equal(1, play.Count("sound explosion"));
-        Sort(play, 0);
-        Assert.Equal(0, play.Count("die(0)"));
-        Sort(play, 1);
+        Sort(play, 0, true);
+        Assert.Equal(1, play.Count("sound bad"));
+        Assert.Equal(1, play.Count("sound good"));
+        Sort(play, 1, true);
+        Assert.Equal(2, play.Count("sound bad"));
         Assert.Equal(1, play.Count("die(0)"));
     }
 }

@@ -5,7 +5,8 @@ using EduUtils.Visual;
 /// <summary>
 /// WallE: three hearts, one level. On the ground from x -10 to 30 stand the bomb (x -4), the robot
 /// (x 0), trash_0 (x 3), trash_1 (x 6), bin_paper (x 10) and bin_glass (x 14), each bin in its
-/// zone; the camera follows the robot between x 0 and 10, y 0 and 2.
+/// zone; what the robot carries shows above its head. The camera follows the robot between x 0
+/// and 10, y 0 and 2.
 /// </summary>
 public class WallEScene : SceneBuilder
 {
@@ -57,7 +58,7 @@ public class WallEScene : SceneBuilder
             cover.cover = level.trashCanCovers[i];
             cover.robot = robot.transform;
         }
-        level.wallECarryingTrash = Variants("carried", level.transform, 0, 3);
+        level.wallECarryingTrash = Variants("carried", robot.transform, 0, 1);
         level.wallECarryingTrash.gameObject.SetActive(false);
 
         GameObject bomb = Make("bomb", level.transform, -4, -0.5f);

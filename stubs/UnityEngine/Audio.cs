@@ -18,7 +18,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
         float left;
 
         public bool isPlaying { get { return left > 0; } }
@@ -27,7 +26,7 @@ namespace UnityEngine
         {
             if (clip != null)
             {
-                left = loop ? float.MaxValue : clip.length;
+                left = clip.length;
                 Player.PlaySound(clip);
             }
         }

@@ -49,11 +49,6 @@ namespace UnityEngine
             Player.invokes.RemoveAll(i => i.owner == this);
         }
 
-        public void CancelInvoke(string methodName)
-        {
-            Player.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        }
-
         public static void print(object message)
         {
             Debug.Log(message);

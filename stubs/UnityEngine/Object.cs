@@ -34,7 +34,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object other) { return other is Object ? this == (Object)other : other == null && destroyed; }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name; }
@@ -52,11 +51,6 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             Player.ScheduleDestroy(obj, 0);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            Player.ScheduleDestroy(obj, t);
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -84,8 +78,6 @@ namespace UnityEngine
         internal bool active = true;
         internal List<Component> components = new List<Component>();
         Transform ownTransform;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {

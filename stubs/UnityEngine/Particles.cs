@@ -20,7 +20,6 @@ namespace UnityEngine
 
             public bool enabled
             {
-                get { return system.emitting; }
                 set { system.emitting = value; }
             }
         }
@@ -31,13 +30,11 @@ namespace UnityEngine
 
             public float duration
             {
-                get { return system.duration; }
                 set { system.duration = value; }
             }
 
             public float startSpeed
             {
-                get { return system.speed; }
                 set { system.speed = value; }
             }
         }
@@ -57,11 +54,6 @@ namespace UnityEngine
         {
             playing = true;
             elapsed = 0;
-        }
-
-        public void Stop()
-        {
-            playing = false;
         }
 
         internal override void Tick()

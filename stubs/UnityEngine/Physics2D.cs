@@ -30,7 +30,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         public Rigidbody2D attachedRigidbody
         {
@@ -56,7 +55,7 @@ namespace UnityEngine
             {
                 Vector3 s = transform.lossyScale;
                 Vector3 size = new Vector3(System.Math.Abs(Size.x * s.x), System.Math.Abs(Size.y * s.y), 0);
-                return new Bounds(transform.TransformPoint(offset), size);
+                return new Bounds(transform.position, size);
             }
         }
 

@@ -4,7 +4,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single, Additive
+        Single
     }
 
     public struct Scene
