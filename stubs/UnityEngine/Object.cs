@@ -50,7 +50,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            Player.ScheduleDestroy(obj, 0);
+            Player.ScheduleDestroy(obj);
         }
 
         public static T FindObjectOfType<T>() where T : Object

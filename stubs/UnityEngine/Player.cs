@@ -22,7 +22,7 @@ namespace UnityEngine
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static List<Invocation> invokes = new List<Invocation>();
         internal static int deferAwake, frame;
-        static List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
+        static List<Object> toDestroy = new List<Object>();
         static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static string pendingScene;
         internal static string activeScene = "";
@@ -189,13 +189,12 @@ namespace UnityEngine
                 }
             }
             RunCoroutines(true);
-            foreach (KeyValuePair<Object, float> d in toDestroy.ToList())
+            // What OnDestroy destroys in turn goes at the end of the next frame.
+            List<Object> due = toDestroy;
+            toDestroy = new List<Object>();
+            foreach (Object d in due)
             {
-                if (d.Value <= Time.time + 1e-4f)
-                {
-                    toDestroy.Remove(d);
-                    DestroyNow(d.Key);
-                }
+                DestroyNow(d);
             }
             if (pendingScene != null)
             {
@@ -250,11 +249,11 @@ namespace UnityEngine
             }
         }
 
-        internal static void ScheduleDestroy(Object obj, float delay)
+        internal static void ScheduleDestroy(Object obj)
         {
             if (obj != null)
             {
-                toDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+                toDestroy.Add(obj);
             }
         }
 
