@@ -64,14 +64,14 @@ public class FruitNinja : MainGameScript
         // Each wave has 1 or 2 good fruits.
         rndNumberOfFruits = new Randomizer(1, 2);
         rndFruitType = new Randomizer(fruitPrefabs);
-        // Bomb waves are picked from 0 to toAskSameFruitType without repeats, so there cannot be
-        // more bombs than waves.
+        // Bomb waves are picked from 0 to toAskSameFruitType - 1 without repeats, so there cannot
+        // be more bombs than waves.
         if (bombsPerRound > toAskSameFruitType)
         {
             bombsPerRound = toAskSameFruitType;
         }
        
-        rndBombIndex = new Randomizer(0, toAskSameFruitType);
+        rndBombIndex = new Randomizer(0, toAskSameFruitType - 1);
         
         if (spawnFruitsIntervalDecreaseAmount < 0f) spawnFruitsIntervalDecreaseAmount = 0f;
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using EduUtils.GameUtil;
 using UnityEngine;
@@ -10,13 +11,13 @@ public class FruitNinjaTests
         return play.Output.Split('\n').Last(l => l.StartsWith("good fruits type: ")).Substring(18).Trim();
     }
 
-    /// <summary>Waits until a flying object of the named kind, or not of the good type, is out.</summary>
+    /// <summary>Waits until a flying object of the named kind, or a fruit not of the good type, is out.</summary>
     static string Next(Play play, string good, string kind = null)
     {
         for (int i = 0; i < 40; i++)
         {
             string name = Player.Roots.Where(r => r.GetComponent<Rigidbody2D>() != null && r.GetComponent<Rigidbody2D>().simulated)
-                .Select(r => r.name).FirstOrDefault(n => kind != null ? n == kind + "(Clone)" : !n.StartsWith(good));
+                .Select(r => r.name).FirstOrDefault(n => kind != null ? n == kind + "(Clone)" : !n.StartsWith(good) && !n.StartsWith("bomb"));
             if (name != null)
             {
                 return name;
@@ -51,15 +52,37 @@ public class FruitNinjaTests
     [Fact]
     public void NoHeartsLeftLosesAndRestoresTime()
     {
-        Play play = new Play("FruitNinja").Do("wait 1");
+        Play play = new Play("FruitNinja");
+        // With these draws the first round holds a bomb and two wrong fruits of other names.
+        Random.InitState(4);
+        play.Do("wait 1");
         string good = Good(play);
-        for (int i = 0; i < 3; i++)
+        foreach (string kind in new[] { "bomb", null, null })
         {
-            play.Do("enter " + Next(play, good), "enter relisten");
+            play.Do("enter " + Next(play, good, kind), "enter relisten");
         }
         Assert.Equal(1, play.Count("die(0)"));
         Assert.Equal(1f, Time.timeScale);
         play.Do("wait 20");
         Assert.DoesNotContain(Player.Roots, r => r.name.EndsWith("(Clone)"));
+    }
+
+    [Fact]
+    public void EachRoundHasOneBombWave()
+    {
+        Play play = new Play("FruitNinja");
+        Random.InitState(3);
+        HashSet<GameObject> bombs = new HashSet<GameObject>();
+        int bombWaves = 0;
+        while (play.Count("die(1)") == 0)
+        {
+            play.Do("wait 0.25");
+            // Waves come seconds apart, so new bombs seen in one look belong to one wave.
+            if (Player.Roots.Count(r => r.name == "bomb(Clone)" && bombs.Add(r)) > 0)
+            {
+                bombWaves++;
+            }
+        }
+        Assert.Equal(2, bombWaves);
     }
 }
