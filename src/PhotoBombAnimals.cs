@@ -52,6 +52,7 @@ public class PhotoBombAnimals : MainGameScript
     int goodAnimalIndex;
 
     List<GameObject> chosenAnimals;
+    Coroutine restartCameraMove;
 
     SoundManager sManager;
     SoundClip goodFXClip;
@@ -92,14 +93,19 @@ public class PhotoBombAnimals : MainGameScript
         List<int> spawnPositions = new List<int>();
         for (int i = 0; i < nrOfAnimalsToShow; i++)
         {
-            // Drawn without repeats, so nrOfAnimalsToShow must not exceed animals.Length.
-            int index = rndAnimal.getRandom(false);
+            // Drawn without repeats, so nrOfAnimalsToShow must not exceed animals.Length. An animal
+            // whose variants all hide at used spawn slots is passed over.
+            int index;
+            do
+            {
+                index = rndAnimal.getRandom(false);
+            }
+            while (Array.TrueForAll(animals[index].children, c => spawnPositions.Contains(c.GetComponent<PhotoBombAnimalController>().spawnPosition)));
             int spawnPosition;
             do
             {
                 // A fresh variant is drawn until its spawnPosition is unused, so no two shown
-                // animals share a spawn slot; if the unused slots run out among an animal's
-                // children, this never ends.
+                // animals share a spawn slot.
                 int animalSequanceIndex = UnityEngine.Random.Range(0, animals[index].children.Length);
                 animals[index].setCurrentChildIndex(animalSequanceIndex);
                 PhotoBombAnimalController currAnimalController = animals[index].CurrentChild.GetComponent<PhotoBombAnimalController>();
@@ -126,7 +132,10 @@ public class PhotoBombAnimals : MainGameScript
     void AnimalChosenController_AnimalMoved()
     {
         canCameraMove = false;
-        StartCoroutine(RestartCameraMove(cameraWaitTime));
+        // Only the wait after the latest move restarts the camera.
+        if (restartCameraMove != null)
+            StopCoroutine(restartCameraMove);
+        restartCameraMove = StartCoroutine(RestartCameraMove(cameraWaitTime));
     }
 
     System.Collections.IEnumerator RestartCameraMove(float waitTime)

@@ -6,7 +6,7 @@ using Xunit;
 
 public class PhotoBombAnimalsTests
 {
-    static readonly string[] Animals = { "cat", "dog" };
+    static readonly string[] Animals = { "cat", "dog", "bird" };
 
     static string Named(Play play)
     {
@@ -58,7 +58,7 @@ public class PhotoBombAnimalsTests
     {
         Play play = new Play("PhotoBombAnimals").Do("wait 0.1");
         string named = Named(play);
-        string other = Animals.First(a => a != named);
+        string other = Animals.First(a => a != named && Shell.Find(a).activeSelf);
         play.Do("click photoButton", "wait 0.5", "enter " + other + "/" + Shown(other).name);
         Until(play, () => Alone(other));
         play.Do("click photoButton", "wait 0.5");
@@ -69,5 +69,15 @@ public class PhotoBombAnimalsTests
         Assert.Equal(1, play.Count("ANIMAL NOT VISIBLE"));
         Assert.Equal(3, play.Count("sound bad"));
         Assert.Equal(1, play.Count("die(0)"));
+    }
+
+    [Fact]
+    public void AnAnimalWithNoFreeHidingPlaceIsPassedOver()
+    {
+        Play play = new Play("PhotoBombAnimals");
+        // With these draws cat or dog takes slot 0 first, and the bird, which hides only there, is drawn next.
+        UnityEngine.Random.InitState(26);
+        play.Do("wait 0.1");
+        Assert.Equal(new[] { 0, 1 }, Animals.Where(a => Shell.Find(a).activeSelf).Select(a => Shown(a).GetComponent<PhotoBombAnimalController>().spawnPosition).OrderBy(s => s));
     }
 }

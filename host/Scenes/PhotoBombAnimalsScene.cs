@@ -2,9 +2,10 @@ using UnityEngine;
 using EduUtils.Visual;
 
 /// <summary>
-/// PhotoBombAnimals: two animals (cat, dog), each a sequence of two variants hiding at slot 0
-/// (x = -2, seen with the camera at its left end) or slot 1 (x = 12, seen at its right end), three
-/// hearts, the photo and relisten buttons and the four flash edges on the camera.
+/// PhotoBombAnimals: three animals of which two show: cat and dog, each a sequence of two variants
+/// hiding at slot 0 (x = -2, seen with the camera at its left end) or slot 1 (x = 12, seen at its
+/// right end), and bird, with one variant at slot 0; three hearts, the photo and relisten buttons
+/// and the four flash edges on the camera.
 /// </summary>
 public class PhotoBombAnimalsScene : SceneBuilder
 {
@@ -30,14 +31,15 @@ public class PhotoBombAnimalsScene : SceneBuilder
         game.relistenButton = Make("relistenButton", cam.transform, 0, 4);
         Box(game.relistenButton, 1, 1);
 
-        string[] names = { "cat", "dog" };
+        string[] names = { "cat", "dog", "bird" };
         game.animals = new ObjectSequence[names.Length];
         game.speechFX = new AudioClip[names.Length];
         for (int i = 0; i < names.Length; i++)
         {
             game.speechFX[i] = Clip("say_" + names[i]);
-            game.animals[i] = Sequence(names[i], null, 2);
-            for (int slot = 0; slot < 2; slot++)
+            int variants = names[i] == "bird" ? 1 : 2;
+            game.animals[i] = Sequence(names[i], null, variants);
+            for (int slot = 0; slot < variants; slot++)
             {
                 Transform variant = game.animals[i].children[slot].transform;
                 variant.localPosition = new Vector3(slot == 0 ? -2 : 12, -1, 0);
