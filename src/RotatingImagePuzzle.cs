@@ -153,7 +153,8 @@ public class RotatingImagePuzzle : MainGameScript
 		this.asked++;
 
 		// Once every image has been used, the list starts over, so images repeat when toAsk
-		// exceeds the number of images.
+		// exceeds the number of images; a repeated image gets its frame, hidden slots and shown
+		// pieces back.
 		if(!this.rndImage.randomRule.hasNumbersLeft())
 		{
 			this.rndImage.randomRule.Reset();
@@ -163,12 +164,15 @@ public class RotatingImagePuzzle : MainGameScript
 		Debug.Log("imageIndex: "+imageIndex);
 		this.images.setCurrentChildIndex(imageIndex);
 		this.puzzleImage.setCurrentChildIndex(imageIndex);
+		this.imageFrames[imageIndex].SetActive(true);
 
 		for (int i=0;i<this.puzzleImagePieces[imageIndex].elements.Length;i++)
 		{
 			// These handlers are removed again in NextPiece once every piece of this image is
 			// placed.
 			this.puzzleImagePieces[imageIndex][i].GetOrAddComponent<MouseEventSystem>().MouseEvent+=this.PuzzleImagePieceClicked;
+			this.puzzleImagePieces[imageIndex][i].GetComponent<SpriteRenderer>().enabled=false;
+			this.imagePieces[imageIndex].children[i].GetComponent<SpriteRenderer>().enabled=true;
 		}
 
 		rndImagePiece=new Randomizer(this.imagePieces[imageIndex].children,false);

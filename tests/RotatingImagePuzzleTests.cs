@@ -1,6 +1,7 @@
 using System.Linq;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
+using UnityEngine;
 using Xunit;
 
 public class RotatingImagePuzzleTests
@@ -17,10 +18,15 @@ public class RotatingImagePuzzleTests
     }
 
     [Fact]
-    public void TurningEachPieceUprightAndPlacingItWins()
+    public void TurningEachPieceUprightAndPlacingItWinsAndARepeatedImageStartsAfresh()
     {
-        for (int i = 0; i < 2; i++)
+        // Three rounds on two images: the third shows an image already done.
+        Play.Get<RotatingImagePuzzle>("RotatingImagePuzzle").toAsk = 3;
+        for (int i = 0; i < 3; i++)
         {
+            Assert.True(Shell.Find("frame_" + Image).activeSelf);
+            Assert.All(Enumerable.Range(0, 4), j => Assert.False(Play.Get<SpriteRenderer>("slot_" + Image + "_" + j).enabled));
+            Assert.True(Pieces.CurrentChild.GetComponent<SpriteRenderer>().enabled);
             for (int j = 0; j < 4; j++)
             {
                 int turns = (int)System.Math.Round(Pieces.CurrentChild.transform.eulerAngles.z / 90) % 4;
@@ -32,7 +38,7 @@ public class RotatingImagePuzzleTests
             }
             play.Do("wait 1.2");
         }
-        Assert.Equal(8, play.Count("sound good"));
+        Assert.Equal(12, play.Count("sound good"));
         Assert.Equal(0, play.Count("sound bad"));
         Assert.Equal(1, play.Count("die(1)"));
     }
