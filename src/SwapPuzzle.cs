@@ -187,6 +187,18 @@ public class SwapPuzzle : MainGameScript
             pc.originalParent = null;
         }
         badPictures.Clear();
+        // A picture still selected when the grid was sent is let go, back at alpha 1, so it cannot
+        // swap with a picture of the next grid.
+        foreach (ObjectSequence selected in new[] { sidePictureSelected, normalPictureSelected })
+        {
+            if (selected != null)
+            {
+                SpriteRenderer tmpS = selected.CurrentChild.GetComponent<SpriteRenderer>();
+                tmpS.color = new Color(tmpS.color.r, tmpS.color.g, tmpS.color.b, 1);
+            }
+        }
+        sidePictureSelected = null;
+        normalPictureSelected = null;
         // Side slots are reset so the next round can draw all of them again.
         rndPicturePosition.randomRule.Reset();
         putQ();

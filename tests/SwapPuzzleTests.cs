@@ -19,13 +19,14 @@ public class SwapPuzzleTests
         play.Do("click " + picture.name, "click " + stranger.name);
     }
 
-    static void Solve(Play play)
+    /// <summary>Fixes every picture of the shown grid, runs the commands given and sends.</summary>
+    static void Solve(Play play, params string[] beforeSending)
     {
         foreach (GameObject picture in Shown().ToList())
         {
             Fix(play, picture);
         }
-        play.Do("click send", "wait 1.2");
+        play.Do(beforeSending).Do("click send", "wait 1.2");
     }
 
     [Fact]
@@ -33,7 +34,8 @@ public class SwapPuzzleTests
     {
         Play play = new Play("SwapPuzzle").Do("wait 0.1");
         GridRep first = Shown();
-        Solve(play);
+        // A picture left selected when the grid is sent takes no part in the next round.
+        Solve(play, "click " + first[0][0].name);
         Assert.Equal(1, play.Count("sound good"));
         Assert.NotSame(first, Shown());
         Solve(play);
