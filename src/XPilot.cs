@@ -33,7 +33,7 @@ public class XPilot : MonoBehaviour
     /// Out-of-grid targets are world coordinates; the top and down values are used as y, the right
     /// and left values as x.
     /// </summary>
-    public float outOfGridTop = -10, outOfGridRight = 10, outOfGridDown = 10, outOfGridLeft = -10;
+    public float outOfGridTop = 10, outOfGridRight = 10, outOfGridDown = -10, outOfGridLeft = -10;
     public uint finishSequenceIndex = 7;
     public Color usedCellColor;
     public uint emptySequenceIndex;
@@ -91,7 +91,7 @@ public class XPilot : MonoBehaviour
         ObjectSequence isCell = other.gameObject.GetComponent<ObjectSequence>();
         if (isCell != null)
         {
-            if (isCell.CurrentChildIndex != 0 && isCell.CurrentChildIndex != finishSequenceIndex)
+            if (isCell.CurrentChildIndex != emptySequenceIndex && isCell.CurrentChildIndex != finishSequenceIndex)
             {
                 // Stops the tween so BombMoveDone never runs for a bomb that has already exploded.
                 bomb.DOKill();

@@ -4,9 +4,9 @@ using EduUtils.Visual;
 
 /// <summary>
 /// XPilot: the manager with three hearts and its clips, and two level prefabs (level_0, level_1).
-/// A level holds a 2x3 grid of cells cell_X_Y (row X downward, column Y; a sequence of sea, land and
-/// finish), the bomb in cell_0_0, the arrows up, right (multiplier 2), down and left, the numbers one
-/// and two, two command slots and the bomb effect prefab.
+/// A level holds a 2x3 grid of cells cell_X_Y (row X downward, column Y; a sequence of land, sea and
+/// finish, sea at index 1), the bomb in cell_0_0, the arrows up, right (multiplier 2), down and
+/// left, the numbers one and two, two command slots and the bomb effect prefab.
 /// level_0: S S S / S L F.   level_1: S L S / S S F.
 /// </summary>
 public class XPilotScene : SceneBuilder
@@ -34,10 +34,9 @@ public class XPilotScene : SceneBuilder
     {
         XPilot level = Make(name, prefabs).AddComponent<XPilot>();
         level.bombEffectPrefab = effect;
+        level.emptySequenceIndex = 1;
         level.finishSequenceIndex = 2;
         level.usedCellColor = new Color(0.5f, 0.8f, 1, 1);
-        level.outOfGridTop = 10;
-        level.outOfGridDown = -10;
         level.grid = Make("grid", level.transform, -3, 2).AddComponent<GridRep>();
         level.grid.rows = new MultiDimensionalGameObjectArray[2];
         for (int x = 0; x < 2; x++)
@@ -46,7 +45,7 @@ public class XPilotScene : SceneBuilder
             for (int y = 0; y < 3; y++)
             {
                 ObjectSequence cell = Sequence("cell_" + x + "_" + y, level.grid.transform, 3, y, -x);
-                cell.setCurrentChildIndex("SLF".IndexOf(cells[3 * x + y]));
+                cell.setCurrentChildIndex("LSF".IndexOf(cells[3 * x + y]));
                 Box(cell.gameObject);
                 level.grid.rows[x][y] = cell.gameObject;
             }
