@@ -265,9 +265,9 @@ public class RebusLitere : MainGameScript
 
                 if (positions.Count >= smallestWordLettersCount)
                 {
-                    // Dictionary.Add throws if the same spelling appears twice in one scan, for
-                    // example in two rows.
-                    allPositions.Add(wordName, positions);
+                    // A spelling found twice in one scan, for example in two rows, keeps the last
+                    // place it was read.
+                    allPositions[wordName] = positions;
                 }
             }
         }
@@ -314,7 +314,7 @@ public class RebusLitere : MainGameScript
 
                 if (positions.Count >= smallestWordLettersCount)
                 {
-                    allPositions.Add(wordName, positions);
+                    allPositions[wordName] = positions;
                 }
             }
         }
