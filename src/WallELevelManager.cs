@@ -50,7 +50,7 @@ public class WallELevelManager : MainGameScript
     void levelDone()
     {
         canClick = false;
-        Destroy(currentLevel);
+        Destroy(currentLevel.gameObject);
         
         Debug.Log("End game good!");
         die(1);
@@ -78,7 +78,7 @@ public class WallELevelManager : MainGameScript
                 // cleared.
                 if(currentLevel != null)
                 {
-                    Destroy(currentLevel);
+                    Destroy(currentLevel.gameObject);
                     currentLevel = null;
                 }
                 die(0);
@@ -93,7 +93,7 @@ public class WallELevelManager : MainGameScript
                 Debug.Log("END GAME BAD");
                 if (currentLevel != null)
                 {
-                    Destroy(currentLevel);
+                    Destroy(currentLevel.gameObject);
                     currentLevel = null;
                 }
                 die(0);
