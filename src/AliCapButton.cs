@@ -93,17 +93,20 @@ public class AliCapButton : MonoBehaviour
     {
         this.hand.enabled = true;
         this.buttonAnimator.Play("click");
+        handEvent.TweenEventTarget -= doneClick;
         handEvent.TweenEventTarget += doneClick;
     }
 
     void doIntroClick()
     {
         this.hand.enabled = true;
+        handEvent.TweenEventTarget -= doneIntroClick;
         handEvent.TweenEventTarget += doneIntroClick;
     }
 
     void doneIntroClick(TweenCallbackHelper argumeny)
     {
+        handEvent.TweenEventTarget -= doneIntroClick;
         MovieConfig.MovieType movieType = MovieConfig.MovieType.NORMAL;
 
         if (Application.isMobilePlatform == true && this.isIntroOffline == true)
@@ -118,6 +121,7 @@ public class AliCapButton : MonoBehaviour
 
     void doneClick(TweenCallbackHelper argumeny)
     {
+        handEvent.TweenEventTarget -= doneClick;
         EduUtils.Interface.InterfacePlayList.ActionList.currentChapterIndex = int.Parse(this.gameObject.name.Replace("cap", string.Empty)) - 1;
         EduUtils.Interface.InterfacePlayList.ActionList.currentChapter.Reset();
 
