@@ -53,7 +53,7 @@ public class FruitNinjaTests
     public void NoHeartsLeftLosesAndRestoresTime()
     {
         Play play = new Play("FruitNinja");
-        // With these draws the first round holds a bomb and two wrong fruits of other names.
+        // With these draws the first round launches a bomb and two wrong fruits of different names.
         Random.InitState(4);
         play.Do("wait 1");
         string good = Good(play);
