@@ -27,9 +27,9 @@ public class BomberBomb : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine(delyaExplosion());
+        StartCoroutine(delayExplosion());
     }
-    IEnumerator delyaExplosion()
+    IEnumerator delayExplosion()
     {
         // The bomb explodes explodeDelay seconds after spawning, 3 s by default.
         yield return new WaitForSeconds(explodeDelay);
@@ -68,17 +68,17 @@ public class BomberBomb : MonoBehaviour
             flames[i].gameObject.SetActive(true);
         }
 
-        foreach(List<BomberPad> l1 in flameList)
+        foreach(List<BomberPad> flamePads in flameList)
         {
-            foreach (BomberPad l2 in l1)
+            foreach (BomberPad pad in flamePads)
             {
-                BomberCharacter[] tmp = l2.getCharacters();
+                BomberCharacter[] characters = pad.getCharacters();
                 // Pads are marked as burning before characters are killed, and the mark stays
                 // until the burn phase ends.
-                l2.hasFire = true;
-                if (tmp.Length > 0)
+                pad.hasFire = true;
+                if (characters.Length > 0)
                 {
-                    foreach (BomberCharacter c in tmp)
+                    foreach (BomberCharacter c in characters)
                     {
                         c.Kill();
                     }
@@ -110,23 +110,23 @@ public class BomberBomb : MonoBehaviour
             BombDone();
         }
         yield return new WaitForSeconds(burnDelay);
-        foreach(List<BomberPad> l1 in flames)
+        foreach(List<BomberPad> flamePads in flames)
         {
-            foreach (BomberPad l2 in l1)
+            foreach (BomberPad pad in flamePads)
             {
                 // Only green pads reached by a flame become open; gray pads are never in the
                 // lists.
-                if(l2.padType == BomberPad.PadType.Green)
+                if(pad.padType == BomberPad.PadType.Green)
                 {
-                    l2.padType = BomberPad.PadType.Open;
+                    pad.padType = BomberPad.PadType.Open;
                 }
             }
         }
-        foreach (List<BomberPad> l1 in flames)
+        foreach (List<BomberPad> flamePads in flames)
         {
-            foreach (BomberPad l2 in l1)
+            foreach (BomberPad pad in flamePads)
             {
-                l2.hasFire = false;
+                pad.hasFire = false;
             }
         }
         yield return new WaitForSeconds(destroyDelay);

@@ -20,12 +20,12 @@ public class BomberEnemy : BomberCharacter
 		
         this.directionChecks = new HasChildInDirectionDelegate[] { grid.hasAbove, grid.hasBelow, grid.hasToLeft, grid.hasToRight };
         this.directionMove = new MoveDelegate[] { this.MoveUp, this.MoveDown, this.MoveLeft, this.MoveRight };
-        choseDirection();
+        chooseDirection();
         base.Start();
         grid.registerEnemy(this);
     }
 
-    private void choseDirection()
+    private void chooseDirection()
     {
         int[] randomIndex = { 0, 1, 2, 3 };
         ArrayUtils.randomize(ref randomIndex);
@@ -64,7 +64,7 @@ public class BomberEnemy : BomberCharacter
                 if (!directionMove[currentDirection](true))
                 {
                     getCurrentState().enabled = false;
-                    choseDirection();
+                    chooseDirection();
                 }
                 else
                 {
@@ -74,7 +74,7 @@ public class BomberEnemy : BomberCharacter
         }
         else
         {
-            choseDirection();
+            chooseDirection();
         }
     }
 	

@@ -84,7 +84,7 @@ public class BomberGameManager : MainGameScript
         }
     }
 
-    void CurrentLevel_EnemyRegistered(BomberEnemy arg0)
+    void CurrentLevel_EnemyRegistered(BomberEnemy enemy)
     {
         this.checkWin = true;
     }

@@ -34,11 +34,11 @@ public class BomberPad : MonoBehaviour
     {
         if (spawnHere != null)
         {
-            BomberCharacter aux = Instantiate(this.spawnHere);
-            aux.grid = this.gameObject.transform.parent.parent.gameObject.GetComponent<PadGrid>();
-            aux.currentPosition = this;
-            aux.transform.parent = this.gameObject.transform;
-            aux.transform.localPosition = Vector3.zero;
+            BomberCharacter character = Instantiate(this.spawnHere);
+            character.grid = this.gameObject.transform.parent.parent.gameObject.GetComponent<PadGrid>();
+            character.currentPosition = this;
+            character.transform.parent = this.gameObject.transform;
+            character.transform.localPosition = Vector3.zero;
         }
     }
 

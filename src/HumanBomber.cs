@@ -34,13 +34,13 @@ public class HumanBomber : BomberCharacter
                 && this.bombCount < this.maxBombCount)
             {
                 this.mainScript.sManager.Play(this.mainScript.putBombFXClip);
-                BomberBomb aux = Instantiate(this.bombPrefab);
-                aux.transform.parent = this.currentPosition.transform;
-                aux.transform.localPosition = Vector3.zero;
-                aux.grid = this.grid;
-                aux.currentParent = this.currentPosition;
-                aux.BombDone += Bomb_BombDone;
-                aux.ExplodeSound += Bomb_ExplodeSound;
+                BomberBomb bomb = Instantiate(this.bombPrefab);
+                bomb.transform.parent = this.currentPosition.transform;
+                bomb.transform.localPosition = Vector3.zero;
+                bomb.grid = this.grid;
+                bomb.currentParent = this.currentPosition;
+                bomb.BombDone += Bomb_BombDone;
+                bomb.ExplodeSound += Bomb_ExplodeSound;
                 this.bombCount++;
             }            
         }
