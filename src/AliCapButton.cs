@@ -31,7 +31,7 @@ public class AliCapButton : MonoBehaviour
         }
         else
         {
-            _2dxFX_GrayScale grayScale = this.gameObject.GetOrAddComponent<_2dxFX_GrayScale>();
+            this.gameObject.GetOrAddComponent<_2dxFX_GrayScale>();
 
             this.mouseEventSystem = this.gameObject.GetOrAddComponent<MouseEventSystem>();
             MouseEventProccessor.Instance.captureMouseMouveEvents = true;
@@ -104,7 +104,7 @@ public class AliCapButton : MonoBehaviour
         handEvent.TweenEventTarget += doneIntroClick;
     }
 
-    void doneIntroClick(TweenCallbackHelper argumeny)
+    void doneIntroClick(TweenCallbackHelper helper)
     {
         handEvent.TweenEventTarget -= doneIntroClick;
         MovieConfig.MovieType movieType = MovieConfig.MovieType.NORMAL;
@@ -119,7 +119,7 @@ public class AliCapButton : MonoBehaviour
         NavigationEventSystem.getInstance().dispatchNavivigationStartEvent(new NavigationEventParams(NavigationEventParams.EventType.START, NavigationEventParams.NavigationTargetType.MOVIE, string.Empty));
     }
 
-    void doneClick(TweenCallbackHelper argumeny)
+    void doneClick(TweenCallbackHelper helper)
     {
         handEvent.TweenEventTarget -= doneClick;
         EduUtils.Interface.InterfacePlayList.ActionList.currentChapterIndex = int.Parse(this.gameObject.name.Replace("cap", string.Empty)) - 1;

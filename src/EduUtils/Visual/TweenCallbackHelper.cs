@@ -4,7 +4,7 @@ namespace EduUtils.Visual
 {
     public class TweenCallbackHelper : MonoBehaviour
     {
-        public delegate void TweenCallbackDelegate<T>(T argumeny);
+        public delegate void TweenCallbackDelegate<T>(T target);
 
         public event TweenCallbackDelegate<GameObject> TweenEventGameObject;
         public event TweenCallbackDelegate<string> TweenEventString;
