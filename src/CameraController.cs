@@ -10,13 +10,13 @@ public class CameraController : MonoBehaviour
 	public float minY;
 	public float maxY;
 
-	private Transform thisTransfrom; 
+	private Transform thisTransform; 
 	private Vector3 newPosition;
 
 	// Use this for initialization
 	void Start ()
 	{
-		this.thisTransfrom=this.transform;
+		this.thisTransform=this.transform;
 	}
 	
 	// Update is called once per frame
@@ -39,6 +39,6 @@ public class CameraController : MonoBehaviour
 		if (this.newPosition.y>maxY)
 			this.newPosition.y=maxY;
 
-		thisTransfrom.position=newPosition;
+		thisTransform.position=newPosition;
 	}
 }

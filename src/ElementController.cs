@@ -106,12 +106,12 @@ public class ElementController : MonoBehaviour
 		
 		// Dragging keeps only the sign of the x scale, which resets any other scaling to unit
 		// size, either mirrored or normal.
-		Vector3 jointScale = new Vector3(-1f, 1f, 1f);		
+		Vector3 mirroredScale = new Vector3(-1f, 1f, 1f);		
 
 		if (thisTransform.localScale.x < 0f)
 		{
-			if (thisTransform.localScale != jointScale)
-				thisTransform.localScale = jointScale;
+			if (thisTransform.localScale != mirroredScale)
+				thisTransform.localScale = mirroredScale;
 		}
 		else if (thisTransform.localScale != Vector3.one)
 			thisTransform.localScale = Vector3.one;

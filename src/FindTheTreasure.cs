@@ -24,7 +24,6 @@ public class FindTheTreasure : MainGameScript
     public bool canClick;
 
     private int asked, currentRequirementIndex;
-    private Vector3 legendPanelOriginalPosition;
     Randomizer rndRequirement, rndImage, rndImageSequence;
     int goodImageIndex, goodImageSequenceIndex;
     List<ObjectSequence> alreadyClicked;
@@ -99,7 +98,7 @@ public class FindTheTreasure : MainGameScript
                 }
 
 
-                ParticleSystemCleaner effect =  Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity) as ParticleSystemCleaner;
+                ParticleSystemCleaner effect =  Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity);
                 effect.ParticleSystemDone += GoodEffectDone;
             }
             else

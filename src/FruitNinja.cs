@@ -31,7 +31,7 @@ public class FruitNinja : MainGameScript
     Randomizer rndLight, rndFruitSpawnPosition, rndNumberOfFruits, rndFruitType, rndBombIndex;
     List<int> bombIndexes;
     float originalTimeScale;
-    int lifeHudIntialHeartsCount;
+    int lifeHudInitialHeartsCount;
 
     //SOUND
     private SoundManager sManager;
@@ -75,7 +75,7 @@ public class FruitNinja : MainGameScript
         
         if (spawnFruitsIntervalDecreaseAmount < 0f) spawnFruitsIntervalDecreaseAmount = 0f;
 
-        lifeHudIntialHeartsCount = lifeHud._currentLifes;
+        lifeHudInitialHeartsCount = lifeHud._currentLifes;
         
         putQ();
     }
@@ -111,7 +111,7 @@ public class FruitNinja : MainGameScript
                 heart.enabled = true;
             }
         }
-       lifeHud._currentLifes = lifeHudIntialHeartsCount;
+       lifeHud._currentLifes = lifeHudInitialHeartsCount;
         if (!rndLight.randomRule.hasNumbersLeft())
         {
             rndLight.randomRule.Reset();
@@ -139,8 +139,7 @@ public class FruitNinja : MainGameScript
         rndBombIndex.randomRule.Reset();
         for (int i = 0; i < bombsPerRound; i++)
         {
-            int bombIndex = rndBombIndex.getRandom();
-            bombIndexes.Add(bombIndex);
+            bombIndexes.Add(rndBombIndex.getRandom());
         }
         // Called by name. The reduced interval applies from the next round on, with a floor of
         // 0.01s. With 2 and 0.2, rounds run at 2, 1.8, 1.6, and so on.
@@ -158,7 +157,7 @@ public class FruitNinja : MainGameScript
         }
         numberOfGoodFruits = rndNumberOfFruits.getRandom();
 
-        List<int> alreadyUsedSpawnIndexes = new List<int>();
+        List<int> alreadyUsedSequenceIndexes = new List<int>();
         // The good fruits in one wave get different variants, so numberOfGoodFruits must not
         // exceed the prefab's children count.
         for (int i = 0; i < numberOfGoodFruits; i++)
@@ -177,48 +176,48 @@ public class FruitNinja : MainGameScript
             do
             {
                 fruitSequenceIndex = UnityEngine.Random.Range(0, fruitSequenceControl.children.Length);
-            } while (alreadyUsedSpawnIndexes.Contains(fruitSequenceIndex));
+            } while (alreadyUsedSequenceIndexes.Contains(fruitSequenceIndex));
 
-            alreadyUsedSpawnIndexes.Add(fruitSequenceIndex);
+            alreadyUsedSequenceIndexes.Add(fruitSequenceIndex);
             fruitSequenceControl.setCurrentChildIndex(fruitSequenceIndex);
 
             Geom.launchObj(fruit, fruit.transform.position, new Vector3(0, 6, 0), UnityEngine.Random.Range(fruitLaunchForceMin, fruitLaunchForceMax));
         }
 
         //isolate the fruit type that has to be spawn as the other
-        List<int> alreadySpawnedFruitIndex = new List<int>();
+        List<int> otherFruitIndexes = new List<int>();
         // Distractors come only from a fixed partner group of the good type: 0/1, 2/3, and 4/5/6.
         // This assumes exactly seven prefabs in that order.
         if (goodFruitType == 0)
         {
-            alreadySpawnedFruitIndex.Add(1);
+            otherFruitIndexes.Add(1);
         }
         else if (goodFruitType == 1)
         {
-            alreadySpawnedFruitIndex.Add(0);
+            otherFruitIndexes.Add(0);
         }
         else if (goodFruitType == 2)
         {
-            alreadySpawnedFruitIndex.Add(3);
+            otherFruitIndexes.Add(3);
         }
         else if (goodFruitType == 3)
         {
-            alreadySpawnedFruitIndex.Add(2);
+            otherFruitIndexes.Add(2);
         }
         else if (goodFruitType == 4)
         {
-            alreadySpawnedFruitIndex.Add(5);
-            alreadySpawnedFruitIndex.Add(6);
+            otherFruitIndexes.Add(5);
+            otherFruitIndexes.Add(6);
         }
         else if (goodFruitType == 5)
         {
-            alreadySpawnedFruitIndex.Add(4);
-            alreadySpawnedFruitIndex.Add(6);
+            otherFruitIndexes.Add(4);
+            otherFruitIndexes.Add(6);
         }
         else
         {
-            alreadySpawnedFruitIndex.Add(4);
-            alreadySpawnedFruitIndex.Add(5);
+            otherFruitIndexes.Add(4);
+            otherFruitIndexes.Add(5);
         }
         
 
@@ -246,8 +245,8 @@ public class FruitNinja : MainGameScript
             }
             else
             {
-                listIndex = UnityEngine.Random.Range(0, alreadySpawnedFruitIndex.Count);
-                fruitPrefabsIndex = alreadySpawnedFruitIndex[listIndex];
+                listIndex = UnityEngine.Random.Range(0, otherFruitIndexes.Count);
+                fruitPrefabsIndex = otherFruitIndexes[listIndex];
                 
                 fruit = Instantiate(fruitPrefabs[fruitPrefabsIndex], fruitSpawnPositions[rndFruitSpawnPosition.getRandom()].position, Quaternion.identity);
                 FruitTypeController fruitController = fruit.GetComponent<FruitTypeController>();
