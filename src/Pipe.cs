@@ -44,7 +44,7 @@ public class Pipe : MonoBehaviour
 	/// <summary>
 	/// Returns the first opening whose bounds overlap toTest, or null when none does.
 	/// </summary>
-	public PipePathCollision getColision(BoxCollider2D toTest)
+	public PipePathCollision getCollision(BoxCollider2D toTest)
 	{
 		foreach (ColliderPair c in colliders) {
 

@@ -89,9 +89,9 @@ public class PipeGameLevel : MonoBehaviour
 
 
 		// The battery's spawn index also picks a grid row. The last pipe is element 0 of that row.
-		int randSpawnPois=UnityEngine.Random.Range(0,this.batterySpawnPoints.Length);
-		this.battery.position=this.batterySpawnPoints[randSpawnPois].position;
-		this.lastPipe=this.grid[randSpawnPois][0];
+		int randBatterySpawnPoint=UnityEngine.Random.Range(0,this.batterySpawnPoints.Length);
+		this.battery.position=this.batterySpawnPoints[randBatterySpawnPoint].position;
+		this.lastPipe=this.grid[randBatterySpawnPoint][0];
 
 		foreach(PipeElement p in this.grid)
 		{
@@ -134,7 +134,7 @@ public class PipeGameLevel : MonoBehaviour
 	private void checkPath()
 	{
 		// The walk starts only if the first pipe touches the start point's exit collider.
-		PipePathCollision result=this.firstPipe.activePipe.getColision(this.startPoint.activePipe.getExitCollider(null,true));
+		PipePathCollision result=this.firstPipe.activePipe.getCollision(this.startPoint.activePipe.getExitCollider(null,true));
 	
 		if (result ==null)
 		{
@@ -162,14 +162,14 @@ public class PipeGameLevel : MonoBehaviour
 
 		while(!TerminatePath)
 		{
-			int lastPipe=PassedPipes.Count-1;
-			lastCollider=PassedPipes[lastPipe].activePipe.getExitCollider(lastCollider,false)==null?outOfFirstPipeCollider:PassedPipes[lastPipe].activePipe.getExitCollider(lastCollider,false);
+			int lastPipeIndex=PassedPipes.Count-1;
+			lastCollider=PassedPipes[lastPipeIndex].activePipe.getExitCollider(lastCollider,false)==null?outOfFirstPipeCollider:PassedPipes[lastPipeIndex].activePipe.getExitCollider(lastCollider,false);
 				
-			EduUtils.GameUtil.GridPoint[] grids=grid.getNeighbors(grid.getPositionOfDirectChild(PassedPipes[lastPipe]),false);
-			PipePathCollision results=checkCollisions(lastCollider,grids);
+			EduUtils.GameUtil.GridPoint[] neighbors=grid.getNeighbors(grid.getPositionOfDirectChild(PassedPipes[lastPipeIndex]),false);
+			PipePathCollision nextCollision=checkCollisions(lastCollider,neighbors);
 
 			// No neighbour touches the current exit, so the path is broken at the newest pipe.
-			if(results==null)
+			if(nextCollision==null)
 			{
 				TerminatePath=true;
 				Debug.Log("Path terminates wrong:"+PassedPipes[PassedPipes.Count-1]);
@@ -178,12 +178,12 @@ public class PipeGameLevel : MonoBehaviour
 			}
 			else
 			{	
-				lastCollider=results.collider;
-				PassedPipes.Add(results.target.parentElement);
-				PassedPositions.Add(results.collider.transform.position);
+				lastCollider=nextCollision.collider;
+				PassedPipes.Add(nextCollision.target.parentElement);
+				PassedPositions.Add(nextCollision.collider.transform.position);
 				// Reaching the last pipe only counts if it also touches the end point. Otherwise
 				// the walk keeps going.
-				if (results.target.parentElement==this.lastPipe && this.lastPipe.activePipe.getColision(this.endPoint.activePipe.getExitCollider(null,true))!=null )
+				if (nextCollision.target.parentElement==this.lastPipe && this.lastPipe.activePipe.getCollision(this.endPoint.activePipe.getExitCollider(null,true))!=null )
 				{
 					// Killing the tween without completing it means RanOutOfTime never fires after
 					// a win.
@@ -210,11 +210,11 @@ public class PipeGameLevel : MonoBehaviour
 	{
 		// Clicks stay off during the 3 second delay before the level ends.
 		this.canClick=false;
-		foreach(PipeElement positi in route)
+		foreach(PipeElement pipe in route)
 		{
 			// Each pipe must have a third child. That child is the highlight shown along the
 			// finished route.
-			positi.activePipe.transform.GetChild(2).gameObject.SetActive(true);
+			pipe.activePipe.transform.GetChild(2).gameObject.SetActive(true);
 		}
 		// This is invoked by method name, so renaming lastPipeDone silently breaks the level end.
 		this.Invoke("lastPipeDone",3.0F);
@@ -238,7 +238,7 @@ public class PipeGameLevel : MonoBehaviour
 		foreach(EduUtils.GameUtil.GridPoint nPos in neighborPositions)
 		{
 			PipeElement current=this.grid[nPos.x][nPos.y];
-			PipePathCollision result=current.activePipe.getColision(lastCollider);
+			PipePathCollision result=current.activePipe.getCollision(lastCollider);
 			if (result!=null)
 				return result;
 		}

@@ -37,16 +37,16 @@ public class PipeLevelManager : MainGameScript
 			this.levels[i].gameObject.SetActive(false);
 		this.levels[this.currentLevel].gameObject.SetActive(true);
 		this.levels[this.currentLevel].DoSound+=this.DoSound;
-		this.levels[this.currentLevel].EndLevel+=this.levelEndGood;
+		this.levels[this.currentLevel].EndLevel+=this.levelDone;
 	}
 
 	/// <summary>
 	/// 1 advances to the next level, or ends the game with 1 after the last one. Any other value
 	/// ends the game with 0.
 	/// </summary>
-	private void levelEndGood(int index)
+	private void levelDone(int result)
 	{
-		if (index==1)
+		if (result==1)
 		{
 			Debug.Log("Level good");
 			this.currentLevel++;
