@@ -180,7 +180,7 @@ public class MakeDesert : MainGameScript
 					// child of its own; the effect appears 2 units above it.
 					Vector3 caravanPosition = currentDesert.transform.GetChild(1).GetChild(0).position;
 					Vector3 effectPosition = new Vector3(caravanPosition.x, caravanPosition.y + 2f, 0f);
-					ParticleSystemCleaner effect = Instantiate(goodEffectPrefab, effectPosition, Quaternion.identity) as ParticleSystemCleaner;
+					ParticleSystemCleaner effect = Instantiate(goodEffectPrefab, effectPosition, Quaternion.identity);
 					effect.ParticleSystemDone += GoodEffectDone;
 				}
 				else
@@ -329,7 +329,7 @@ public class MakeDesert : MainGameScript
 	
 	private void SpawnRecipe()
 	{
-		GameObject spawnedRecipe = Instantiate(recipePrefab, recipeSpawnPosition, Quaternion.identity) as GameObject;
+		GameObject spawnedRecipe = Instantiate(recipePrefab, recipeSpawnPosition, Quaternion.identity);
 		RecipeController controller = spawnedRecipe.GetComponent<RecipeController>();
 		controller.RecipeControllerClicked += RecipeControllerClicked;
 		controller.RecipeIsBeingDestroyed += RecipeIsBeingDestroyed;

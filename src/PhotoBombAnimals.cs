@@ -106,8 +106,8 @@ public class PhotoBombAnimals : MainGameScript
             {
                 // A fresh variant is drawn until its spawnPosition is unused, so no two shown
                 // animals share a spawn slot.
-                int animalSequanceIndex = UnityEngine.Random.Range(0, animals[index].children.Length);
-                animals[index].setCurrentChildIndex(animalSequanceIndex);
+                int animalSequenceIndex = UnityEngine.Random.Range(0, animals[index].children.Length);
+                animals[index].setCurrentChildIndex(animalSequenceIndex);
                 PhotoBombAnimalController currAnimalController = animals[index].CurrentChild.GetComponent<PhotoBombAnimalController>();
                 // The handler is added on every retry, so a rejected variant keeps its
                 // subscription and can still pause the camera.
@@ -153,7 +153,7 @@ public class PhotoBombAnimals : MainGameScript
                 // Outcome codes: 3 right animal alone and on screen, 2 right animal alone but off
                 // screen, 1 wrong animal alone, 0 several peeking, -1 none peeking.
                 int neededAnimalStatus = -1;
-                List<int> etaloni = new List<int>();
+                List<int> peekingAnimalIndexes = new List<int>();
                 for (int i = 0; i < chosenAnimals.Count; i++)
                 {
                     // Animals already photographed are hidden and must not count as peeking.
@@ -161,11 +161,11 @@ public class PhotoBombAnimals : MainGameScript
                         continue;
                     PhotoBombAnimalController currAnimalController = chosenAnimals[i].GetComponent<ObjectSequence>().CurrentChild.GetComponent<PhotoBombAnimalController>();
                     if (currAnimalController.canBePhotoBombed)
-                        etaloni.Add(i);
+                        peekingAnimalIndexes.Add(i);
                 }
-                if (etaloni.Count == 1)
+                if (peekingAnimalIndexes.Count == 1)
                 {
-                    if (etaloni[0] == goodAnimalIndex)
+                    if (peekingAnimalIndexes[0] == goodAnimalIndex)
                     {
                         // isVisible is true when any camera renders the sprite, which is the check
                         // that the player actually framed it.
@@ -183,7 +183,7 @@ public class PhotoBombAnimals : MainGameScript
                         neededAnimalStatus = 1;
                     }
                 }
-                else if (etaloni.Count == 0)
+                else if (peekingAnimalIndexes.Count == 0)
                 {
                     neededAnimalStatus = -1;
                 }

@@ -101,9 +101,9 @@ public class RebusLitere : MainGameScript
                         {
                             if (!word.Value.Contains(new GridPoint(j, i)))
                             {
-                                GameObject grid = grids[currentGridIndex][j][i];
-                                LetterController letCont = grid.GetComponent<LetterController>();
-                                ObjectSequence objSeq = grid.GetComponent<ObjectSequence>();
+                                GameObject tile = grids[currentGridIndex][j][i];
+                                LetterController letCont = tile.GetComponent<LetterController>();
+                                ObjectSequence objSeq = tile.GetComponent<ObjectSequence>();
                                 if (objSeq.CurrentChildIndex == 1 && letCont.canBeRead && !letCont.dontChangeReadProperty)
                                 {
                                     isCorrectClick = false;
@@ -152,8 +152,8 @@ public class RebusLitere : MainGameScript
 
                     for (int i = 0; i < word.Key.Length; i++)
                     {
-                        GameObject grid = grids[currentGridIndex][word.Value[i].x][word.Value[i].y];
-                        LetterController letCont = grid.GetComponent<LetterController>();
+                        GameObject tile = grids[currentGridIndex][word.Value[i].x][word.Value[i].y];
+                        LetterController letCont = tile.GetComponent<LetterController>();
 
                         if (!letCont.dontChangeReadProperty)
                         {
@@ -163,7 +163,7 @@ public class RebusLitere : MainGameScript
                             letCont.canBeRead = false;
                         }
 
-                        ObjectSequence objSeq = grid.GetComponent<ObjectSequence>();
+                        ObjectSequence objSeq = tile.GetComponent<ObjectSequence>();
                         SpriteRenderer gridBackSprite = objSeq.CurrentChild.GetComponent<SpriteRenderer>();
                         gridBackSprite.color = letterBackgroundColor;
 
@@ -226,9 +226,9 @@ public class RebusLitere : MainGameScript
             // cannot reach 5 letters.
             for (int i = 0; i <= grids[currentGridIndex][j].elements.Length - smallestWordLettersCount; i++)
             {
-                GameObject grid = grids[currentGridIndex][j][i];
-                ObjectSequence objSeq = grid.GetComponent<ObjectSequence>();
-                if (objSeq.CurrentChildIndex == 1 && grid.GetComponent<LetterController>().canBeRead)
+                GameObject tile = grids[currentGridIndex][j][i];
+                ObjectSequence objSeq = tile.GetComponent<ObjectSequence>();
+                if (objSeq.CurrentChildIndex == 1 && tile.GetComponent<LetterController>().canBeRead)
                 {
                     firstBeginningIndex = i;
                     break;
@@ -243,9 +243,9 @@ public class RebusLitere : MainGameScript
                 // separate runs gives only the first one.
                 for (int i = firstBeginningIndex; i < grids[currentGridIndex][j].elements.Length; i++)
                 {
-                    GameObject grid = grids[currentGridIndex][j][i];
-                    ObjectSequence objSeq = grid.GetComponent<ObjectSequence>();
-                    if (!grid.GetComponent<LetterController>().canBeRead || objSeq.CurrentChildIndex == 0)
+                    GameObject tile = grids[currentGridIndex][j][i];
+                    ObjectSequence objSeq = tile.GetComponent<ObjectSequence>();
+                    if (!tile.GetComponent<LetterController>().canBeRead || objSeq.CurrentChildIndex == 0)
                         break;
 
                     positions.Add(new GridPoint(j, i));
@@ -279,9 +279,9 @@ public class RebusLitere : MainGameScript
             int firstBeginningIndex = -1;
             for (int i = 0; i <= grids[currentGridIndex].Length - smallestWordLettersCount; i++)
             {
-                GameObject grid = grids[currentGridIndex][i][j];
-                ObjectSequence objSeq = grid.GetComponent<ObjectSequence>();
-                if (objSeq.CurrentChildIndex == 1 && grid.GetComponent<LetterController>().canBeRead)
+                GameObject tile = grids[currentGridIndex][i][j];
+                ObjectSequence objSeq = tile.GetComponent<ObjectSequence>();
+                if (objSeq.CurrentChildIndex == 1 && tile.GetComponent<LetterController>().canBeRead)
                 {
                     firstBeginningIndex = i;
                     break;
@@ -294,9 +294,9 @@ public class RebusLitere : MainGameScript
                 string wordName = string.Empty;
                 for (int i = firstBeginningIndex; i < grids[currentGridIndex].Length; i++)
                 {
-                    GameObject grid = grids[currentGridIndex][i][j];
-                    ObjectSequence objSeq = grid.GetComponent<ObjectSequence>();
-                    if (!grid.GetComponent<LetterController>().canBeRead || objSeq.CurrentChildIndex == 0)
+                    GameObject tile = grids[currentGridIndex][i][j];
+                    ObjectSequence objSeq = tile.GetComponent<ObjectSequence>();
+                    if (!tile.GetComponent<LetterController>().canBeRead || objSeq.CurrentChildIndex == 0)
                         break;
 
                     positions.Add(new GridPoint(i, j));
@@ -411,9 +411,9 @@ public class RebusLitere : MainGameScript
                             {
                                 if (!word.Value.Contains(new GridPoint(i, k)))
                                 {
-                                    GameObject grid = grids[currentGridIndex][i][k];
-                                    LetterController letCont = grid.GetComponent<LetterController>();
-                                    ObjectSequence objSeq = grid.GetComponent<ObjectSequence>();
+                                    GameObject tile = grids[currentGridIndex][i][k];
+                                    LetterController letCont = tile.GetComponent<LetterController>();
+                                    ObjectSequence objSeq = tile.GetComponent<ObjectSequence>();
                                     if (objSeq.CurrentChildIndex == 1 && letCont.canBeRead && !letCont.dontChangeReadProperty)
                                     {
                                         isCorrectClick = false;

@@ -49,15 +49,15 @@ public class RecipeController : MonoBehaviour
 
 	private void SetupRecipe()
 	{
-		RecipeItems submit = thisSequence.CurrentChild.GetComponent<RecipeItems>();
+		RecipeItems currentRecipeItems = thisSequence.CurrentChild.GetComponent<RecipeItems>();
 		
 		//required items
-		for(int i = 0; i < submit.neededItems.Length; i++)
+		for(int i = 0; i < currentRecipeItems.neededItems.Length; i++)
 		{
 			ObjectSequence neededItemSequence = null;
 			
 			try{
-				neededItemSequence = submit.neededItems[i].GetComponent<ObjectSequence>();
+				neededItemSequence = currentRecipeItems.neededItems[i].GetComponent<ObjectSequence>();
 			}catch{}
 
 			if(neededItemSequence != null)
@@ -65,15 +65,15 @@ public class RecipeController : MonoBehaviour
 				neededItemSequence.setCurrentChildIndex(Random.Range(0, neededItemSequence.children.Length));
 			}
 
-			recipeItems.Add(submit.neededItems[i]);
+			recipeItems.Add(currentRecipeItems.neededItems[i]);
 		}
 
 		// Kept optional items are placed after the needed ones, so itemPositions must have a slot
 		// for every needed plus optional item.
-		int posIndex = submit.neededItems.Length;
+		int posIndex = currentRecipeItems.neededItems.Length;
 
 		//optional items
-		foreach(GameObject optionalItem in submit.optionalItems)
+		foreach(GameObject optionalItem in currentRecipeItems.optionalItems)
 		{
 			// Each optional item is kept with even chance; dropped ones are destroyed from the
 			// card.
