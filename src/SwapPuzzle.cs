@@ -105,10 +105,10 @@ public class SwapPuzzle : MainGameScript
                         grids[goodGridIndex][ii][jj].transform.DOMove(rightDownCorner.position, clickAnimTime).SetEase(Ease.Linear);
                         grids[goodGridIndex][ii][jj].transform.DOScale(Vector3.zero, clickAnimTime).SetEase(Ease.Linear);
                     }
-                foreach (ObjectSequence tmp in badPictures)
+                foreach (ObjectSequence badPicture in badPictures)
                 {
-                    tmp.transform.DOMove(rightDownCorner.position, clickAnimTime).SetEase(Ease.Linear);
-                    tmp.transform.DOScale(Vector3.zero, clickAnimTime).SetEase(Ease.Linear);
+                    badPicture.transform.DOMove(rightDownCorner.position, clickAnimTime).SetEase(Ease.Linear);
+                    badPicture.transform.DOScale(Vector3.zero, clickAnimTime).SetEase(Ease.Linear);
                 }
                 // The extra 0.51 s lets the fly-to-corner tweens finish before NextRound snaps
                 // every picture back into place.
@@ -137,11 +137,11 @@ public class SwapPuzzle : MainGameScript
                             grids[goodGridIndex][ii][jj].transform.DOShakeRotation(clickAnimTime).SetEase(Ease.Linear);
                             grids[goodGridIndex][ii][jj].transform.DOShakeScale(clickAnimTime).SetEase(Ease.Linear);
                         }
-                    foreach (ObjectSequence tmp in badPictures)
+                    foreach (ObjectSequence badPicture in badPictures)
                     {
-                        tmp.transform.DOShakePosition(clickAnimTime).SetEase(Ease.Linear);
-                        tmp.transform.DOShakeRotation(clickAnimTime).SetEase(Ease.Linear);
-                        tmp.transform.DOShakeScale(clickAnimTime).SetEase(Ease.Linear);
+                        badPicture.transform.DOShakePosition(clickAnimTime).SetEase(Ease.Linear);
+                        badPicture.transform.DOShakeRotation(clickAnimTime).SetEase(Ease.Linear);
+                        badPicture.transform.DOShakeScale(clickAnimTime).SetEase(Ease.Linear);
                     }
                     // Input comes back after one shake duration.
                     Invoke("BadClickAnimDone", clickAnimTime);
@@ -173,17 +173,17 @@ public class SwapPuzzle : MainGameScript
                 pc.isBadPicture = false;
                 grids[goodGridIndex][ii][jj].transform.localScale = Vector3.one;
             }
-        foreach(ObjectSequence tmp in badPictures)
+        foreach(ObjectSequence badPicture in badPictures)
         {
-            tmp.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent -= new GenericMouseEvent<ObjectSequence>.MouseDelegate(PictureClicked);
-            PictureController pc = tmp.GetComponent<PictureController>();
-            tmp.transform.position = pc.originalPosition;
+            badPicture.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent -= new GenericMouseEvent<ObjectSequence>.MouseDelegate(PictureClicked);
+            PictureController pc = badPicture.GetComponent<PictureController>();
+            badPicture.transform.position = pc.originalPosition;
             // Borrowed pictures go back to their own grid; their parent was cleared in putQ so
             // they could sit on the active grid.
-            tmp.transform.parent = pc.originalParent;
+            badPicture.transform.parent = pc.originalParent;
             pc.isSidePicture = false;
             pc.isBadPicture = false;
-            tmp.transform.localScale = Vector3.one;
+            badPicture.transform.localScale = Vector3.one;
             pc.originalParent = null;
         }
         badPictures.Clear();
@@ -193,8 +193,8 @@ public class SwapPuzzle : MainGameScript
         {
             if (selected != null)
             {
-                SpriteRenderer tmpS = selected.CurrentChild.GetComponent<SpriteRenderer>();
-                tmpS.color = new Color(tmpS.color.r, tmpS.color.g, tmpS.color.b, 1);
+                SpriteRenderer selectedRenderer = selected.CurrentChild.GetComponent<SpriteRenderer>();
+                selectedRenderer.color = new Color(selectedRenderer.color.r, selectedRenderer.color.g, selectedRenderer.color.b, 1);
             }
         }
         sidePictureSelected = null;
@@ -224,9 +224,9 @@ public class SwapPuzzle : MainGameScript
             }
         int row;
         int col;
-        int i;
-        int j;
-        int k;
+        int badRow;
+        int badCol;
+        int badGridIndex;
         ObjectSequence goodPicture=null;
         ObjectSequence badPicture=null;
         // Six swaps per round. goodPicturePositions needs at least six slots, the active grid
@@ -249,11 +249,11 @@ public class SwapPuzzle : MainGameScript
                 do
                 {
                     // A bad picture always comes from a grid other than the current one.
-                    k = Random.Range(0, grids.Length);
-                } while (k == goodGridIndex);
-                i = Random.Range(0, grids[k].Length);
-                j = Random.Range(0, grids[k][0].elements.Length);
-                badPicture = grids[k][i][j].GetComponent<ObjectSequence>();
+                    badGridIndex = Random.Range(0, grids.Length);
+                } while (badGridIndex == goodGridIndex);
+                badRow = Random.Range(0, grids[badGridIndex].Length);
+                badCol = Random.Range(0, grids[badGridIndex][0].elements.Length);
+                badPicture = grids[badGridIndex][badRow][badCol].GetComponent<ObjectSequence>();
             } while (badPictures.Contains(badPicture));
             badPictures.Add(badPicture);
             PictureController pc = badPicture.GetComponent<PictureController>();
@@ -268,11 +268,8 @@ public class SwapPuzzle : MainGameScript
             badPicture.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += new GenericMouseEvent<ObjectSequence>.MouseDelegate(PictureClicked);
             int rndPos = rndPicturePosition.getRandom();
             goodPicture.transform.position = goodPicturePositions[rndPos].position;
-            PictureController goodpc=goodPicture.GetComponent<PictureController>();
-            goodpc.isSidePicture = true;
+            goodPicture.GetComponent<PictureController>().isSidePicture = true;
         }
-        goodPicture = null;
-        badPicture = null;
         canClick = true;
     }
 
@@ -289,73 +286,73 @@ public class SwapPuzzle : MainGameScript
                 // change over.
                 if (normalPictureSelected != null)
                 {
-                    Vector3 tmp = target.transform.position;
+                    Vector3 targetPosition = target.transform.position;
                     target.transform.position = normalPictureSelected.transform.position;
                     target.GetComponent<PictureController>().isSidePicture = false;
-                    normalPictureSelected.transform.position = tmp;
+                    normalPictureSelected.transform.position = targetPosition;
                     normalPictureSelected.GetComponent<PictureController>().isSidePicture = true;
-                    SpriteRenderer tmpS = normalPictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
+                    SpriteRenderer selectedRenderer = normalPictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
                     // An alpha of 1 marks a picture as not selected; 0.5 marks the current
                     // selection.
-                    tmpS.color = new Color(tmpS.color.r, tmpS.color.g, tmpS.color.b, 1);
+                    selectedRenderer.color = new Color(selectedRenderer.color.r, selectedRenderer.color.g, selectedRenderer.color.b, 1);
                     normalPictureSelected = null;
                     canSendButtonClick = true;
                 }
                 else if (sidePictureSelected == null)
                 {
                     sidePictureSelected = target;
-                    SpriteRenderer tmpS = sidePictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
-                    tmpS.color = new Color(tmpS.color.r, tmpS.color.g, tmpS.color.b, 0.5f);
+                    SpriteRenderer selectedRenderer = sidePictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
+                    selectedRenderer.color = new Color(selectedRenderer.color.r, selectedRenderer.color.g, selectedRenderer.color.b, 0.5f);
                 }
                 else if (sidePictureSelected == target)
                 {
-                    SpriteRenderer tmpS = sidePictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
-                    tmpS.color = new Color(tmpS.color.r, tmpS.color.g, tmpS.color.b, 1);
+                    SpriteRenderer selectedRenderer = sidePictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
+                    selectedRenderer.color = new Color(selectedRenderer.color.r, selectedRenderer.color.g, selectedRenderer.color.b, 1);
                     sidePictureSelected = null;
                 }
                 else
                 {
-                    SpriteRenderer tmpS = sidePictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
-                    tmpS.color = new Color(tmpS.color.r, tmpS.color.g, tmpS.color.b, 1);
+                    SpriteRenderer selectedRenderer = sidePictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
+                    selectedRenderer.color = new Color(selectedRenderer.color.r, selectedRenderer.color.g, selectedRenderer.color.b, 1);
                     sidePictureSelected = target;
-                    SpriteRenderer tmpSS = sidePictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
-                    tmpSS.color = new Color(tmpSS.color.r, tmpSS.color.g, tmpSS.color.b, 0.5f);
+                    SpriteRenderer newSelectedRenderer = sidePictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
+                    newSelectedRenderer.color = new Color(newSelectedRenderer.color.r, newSelectedRenderer.color.g, newSelectedRenderer.color.b, 0.5f);
                 }
             }
             else
             {
                 if (sidePictureSelected != null)
                 {
-                    Vector3 tmp = target.transform.position;
+                    Vector3 targetPosition = target.transform.position;
                     target.transform.position = sidePictureSelected.transform.position;
                     target.GetComponent<PictureController>().isSidePicture = true;
-                    sidePictureSelected.transform.position = tmp;
+                    sidePictureSelected.transform.position = targetPosition;
                     sidePictureSelected.GetComponent<PictureController>().isSidePicture = false;
-                    SpriteRenderer tmpS = sidePictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
-                    tmpS.color = new Color(tmpS.color.r, tmpS.color.g, tmpS.color.b, 1);
+                    SpriteRenderer selectedRenderer = sidePictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
+                    selectedRenderer.color = new Color(selectedRenderer.color.r, selectedRenderer.color.g, selectedRenderer.color.b, 1);
                     sidePictureSelected = null;
                     canSendButtonClick = true;
                 }
                 else if (normalPictureSelected == null)
                 {
                     normalPictureSelected = target;
-                    SpriteRenderer tmpS = normalPictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
-                    tmpS.color = new Color(tmpS.color.r, tmpS.color.g, tmpS.color.b, 0.5f);
+                    SpriteRenderer selectedRenderer = normalPictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
+                    selectedRenderer.color = new Color(selectedRenderer.color.r, selectedRenderer.color.g, selectedRenderer.color.b, 0.5f);
                 }
                 else if (normalPictureSelected == target)
                 {
-                    SpriteRenderer tmpS = normalPictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
-                    tmpS.color = new Color(tmpS.color.r, tmpS.color.g, tmpS.color.b, 1);
+                    SpriteRenderer selectedRenderer = normalPictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
+                    selectedRenderer.color = new Color(selectedRenderer.color.r, selectedRenderer.color.g, selectedRenderer.color.b, 1);
                     normalPictureSelected = null;
                 }
                 else
                 {
                     // Two grid pictures swap with each other, and both stay in the grid.
-                    Vector3 tmp = target.transform.position;
+                    Vector3 targetPosition = target.transform.position;
                     target.transform.position = normalPictureSelected.transform.position;
-                    normalPictureSelected.transform.position = tmp;
-                    SpriteRenderer tmpS = normalPictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
-                    tmpS.color = new Color(tmpS.color.r, tmpS.color.g, tmpS.color.b, 1);
+                    normalPictureSelected.transform.position = targetPosition;
+                    SpriteRenderer selectedRenderer = normalPictureSelected.CurrentChild.GetComponent<SpriteRenderer>();
+                    selectedRenderer.color = new Color(selectedRenderer.color.r, selectedRenderer.color.g, selectedRenderer.color.b, 1);
                     normalPictureSelected = null;
                     canSendButtonClick = true;
                 }
