@@ -55,7 +55,7 @@ public class TileMahjong : MonoBehaviour
 			bgColor = rndTileBg.getRandom (false);
 		} while (bgColor == 0);
 
-		int tmpRnd;
+		int symbol;
 
 		for (int i = 0; i < tileLayer0Controllers.Length; i++)
 		{
@@ -74,74 +74,65 @@ public class TileMahjong : MonoBehaviour
 			{
 				// 0 or 1 picks the symbol kind; both tiles take the same value because matching
 				// compares it first.
-				tmpRnd = UnityEngine.Random.Range (0, 2);
-				tileLayer0Sequences [i].setCurrentChildIndex (tmpRnd);
-				tileLayer0Controllers [i].symbol = tmpRnd;
+				symbol = UnityEngine.Random.Range (0, 2);
+				tileLayer0Sequences [i].setCurrentChildIndex (symbol);
+				tileLayer0Controllers [i].symbol = symbol;
 
-				tilePair0.tilePair.gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex (tmpRnd);
-				tilePair0.tilePair.symbol = tmpRnd;
+				tilePair0.tilePair.gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex (symbol);
+				tilePair0.tilePair.symbol = symbol;
 
-				int tmpBgRnd = bgColor;
-				ObjectSequence tmpObjScq0 = tiles0 [i].transform.GetChild (3).gameObject.GetComponent<ObjectSequence> ();
-                tmpObjScq0.setCurrentChildIndex(tmpBgRnd);
+				tiles0 [i].transform.GetChild (3).gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex(bgColor);
 
 
-				ObjectSequence tmpObjScq1 = tilePair0.tilePair.transform.GetChild (3).gameObject.GetComponent<ObjectSequence> ();
-
-                tmpObjScq1.setCurrentChildIndex (tmpBgRnd);
+				tilePair0.tilePair.transform.GetChild (3).gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex (bgColor);
 
 				// Refills the pool once it is used up, so levels with more pairs than decorations
 				// still get a value.
 				if (!rndTileDecoration.randomRule.hasNumbersLeft ()) {
 					rndTileDecoration.randomRule.Reset ();
 				}
-				int tmpDecoRndSeq = rndTileDecoration.getRandom(false);
-				ObjectSequence tmpObjScq2 = tiles0 [i].transform.GetChild (4).gameObject.GetComponent<ObjectSequence> ();
-                tmpObjScq2.setCurrentChildIndex(tmpDecoRndSeq);
+				int decorationIndex = rndTileDecoration.getRandom(false);
+				tiles0 [i].transform.GetChild (4).gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex(decorationIndex);
 
-				ObjectSequence tmpObjScq3 = tiles0 [i].transform.GetChild (5).gameObject.GetComponent<ObjectSequence> ();
-                tmpObjScq3.setCurrentChildIndex(tmpDecoRndSeq);
+				tiles0 [i].transform.GetChild (5).gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex(decorationIndex);
 
-				ObjectSequence tmpObjScq4 = tilePair0.tilePair.transform.GetChild (4).gameObject.GetComponent<ObjectSequence> ();
-				tmpObjScq4.setCurrentChildIndex (tmpDecoRndSeq);
+				tilePair0.tilePair.transform.GetChild (4).gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex (decorationIndex);
 
-				ObjectSequence tmpObjScq5 = tilePair0.tilePair.transform.GetChild (5).gameObject.GetComponent<ObjectSequence> ();
-				tmpObjScq5.setCurrentChildIndex (tmpDecoRndSeq);
+				tilePair0.tilePair.transform.GetChild (5).gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex (decorationIndex);
 
 
 				// now select evrything else
 
-				int tmpRndObjSeq;
-				if (tmpRnd == 0) {
+				int itemIndex;
+				if (symbol == 0) {
 					if (!rndTileSymbol.randomRule.hasNumbersLeft ()) {
 						rndTileSymbol.randomRule.Reset ();
 					}
 					// Turns a 1-based pick into the even index of a child pair, so 3 gives 4; the
 					// partner tile gets the next odd index.
-					tmpRndObjSeq=(rndTileSymbol.getRandom (false) - 1) * 2;
+					itemIndex=(rndTileSymbol.getRandom (false) - 1) * 2;
 				}
 				else {
 					if (!rndTileWord.randomRule.hasNumbersLeft ()) {
 						rndTileWord.randomRule.Reset ();
 					}
-					tmpRndObjSeq=(rndTileWord.getRandom (false) - 1) * 2;
+					itemIndex=(rndTileWord.getRandom (false) - 1) * 2;
 				}
 
-                ObjectSequence tmpObjectSequence = tileLayer0Sequences[i].CurrentChild.GetComponent<ObjectSequence>();
-				tmpObjectSequence.setCurrentChildIndex (tmpRndObjSeq);
+                tileLayer0Sequences[i].CurrentChild.GetComponent<ObjectSequence>().setCurrentChildIndex (itemIndex);
 
 
 
 				ObjectSequence innerObjectSequence;
 
-				if (tmpRnd == 0)
+				if (symbol == 0)
 					innerObjectSequence = tilePair0.tilePair.gameObject.transform.GetChild (0).gameObject.GetComponent<ObjectSequence> ();
 				else
 					innerObjectSequence = tilePair0.tilePair.gameObject.transform.GetChild (1).gameObject.GetComponent<ObjectSequence> ();
 
 				// The partner shows the odd child beside the even one, which is the exact pairing
 				// DoClickStuff checks.
-				innerObjectSequence.setCurrentChildIndex (tmpRndObjSeq + 1);
+				innerObjectSequence.setCurrentChildIndex (itemIndex + 1);
 
 			}
 		}
@@ -154,70 +145,61 @@ public class TileMahjong : MonoBehaviour
 			TilePair tilePair1 = tiles1 [i].GetComponent<TilePair> ();
 
 			if (tilePair1.tilePair != null) {
-				tmpRnd = UnityEngine.Random.Range (0, 2);
-				tileLayer1Sequences [i].setCurrentChildIndex (tmpRnd);
+				symbol = UnityEngine.Random.Range (0, 2);
+				tileLayer1Sequences [i].setCurrentChildIndex (symbol);
 
-				tileLayer1Controllers [i].symbol = tmpRnd;
+				tileLayer1Controllers [i].symbol = symbol;
 
-				tilePair1.tilePair.gameObject.GetComponent<ObjectSequence>().setCurrentChildIndex(tmpRnd);
-				tilePair1.tilePair.symbol = tmpRnd;
-
-
-				int tmpBgRnd = bgColor;
-				ObjectSequence tmpObjScq0 = tiles1 [i].transform.GetChild (3).gameObject.GetComponent<ObjectSequence> ();
-				tmpObjScq0.setCurrentChildIndex (tmpBgRnd);
+				tilePair1.tilePair.gameObject.GetComponent<ObjectSequence>().setCurrentChildIndex(symbol);
+				tilePair1.tilePair.symbol = symbol;
 
 
-				ObjectSequence tmpObjScq1 = tilePair1.tilePair.transform.GetChild (3).gameObject.GetComponent<ObjectSequence> ();
+				tiles1 [i].transform.GetChild (3).gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex (bgColor);
 
-				tmpObjScq1.setCurrentChildIndex (tmpBgRnd);
+
+				tilePair1.tilePair.transform.GetChild (3).gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex (bgColor);
 
 				if (!rndTileDecoration.randomRule.hasNumbersLeft ()) {
 					rndTileDecoration.randomRule.Reset ();
 				}
-				int tmpDecoRndSeq = rndTileDecoration.getRandom(false);
-				ObjectSequence tmpObjScq2 = tiles1 [i].transform.GetChild (4).gameObject.GetComponent<ObjectSequence> ();
-				tmpObjScq2.setCurrentChildIndex (tmpDecoRndSeq);
+				int decorationIndex = rndTileDecoration.getRandom(false);
+				tiles1 [i].transform.GetChild (4).gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex (decorationIndex);
 
-				ObjectSequence tmpObjScq3 = tiles1 [i].transform.GetChild (5).gameObject.GetComponent<ObjectSequence> ();
-				tmpObjScq3.setCurrentChildIndex (tmpDecoRndSeq);
+				tiles1 [i].transform.GetChild (5).gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex (decorationIndex);
 
-				ObjectSequence tmpObjScq4 = tilePair1.tilePair.transform.GetChild (4).gameObject.GetComponent<ObjectSequence> ();
-				tmpObjScq4.setCurrentChildIndex (tmpDecoRndSeq);
+				tilePair1.tilePair.transform.GetChild (4).gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex (decorationIndex);
 
-				ObjectSequence tmpObjScq5 = tilePair1.tilePair.transform.GetChild (5).gameObject.GetComponent<ObjectSequence> ();
-				tmpObjScq5.setCurrentChildIndex (tmpDecoRndSeq);
+				tilePair1.tilePair.transform.GetChild (5).gameObject.GetComponent<ObjectSequence> ().setCurrentChildIndex (decorationIndex);
 
 
 				// now select evrything else
 
-				int tmpRndObjSeq;
-				if (tmpRnd == 0) {
+				int itemIndex;
+				if (symbol == 0) {
 					if (!rndTileSymbol.randomRule.hasNumbersLeft ()) {
 						rndTileSymbol.randomRule.Reset ();
 					}
-					tmpRndObjSeq=(rndTileSymbol.getRandom (false) - 1) * 2;
+					itemIndex=(rndTileSymbol.getRandom (false) - 1) * 2;
 				}
 				else {
 					if (!rndTileWord.randomRule.hasNumbersLeft ()) {
 						rndTileWord.randomRule.Reset ();
 					}
-					tmpRndObjSeq=(rndTileWord.getRandom (false) - 1) * 2;
+					itemIndex=(rndTileWord.getRandom (false) - 1) * 2;
 				}
 
-				ObjectSequence tmpObjectSequence = tileLayer1Sequences[i].CurrentChild.GetComponent<ObjectSequence>();
-				tmpObjectSequence.setCurrentChildIndex(tmpRndObjSeq);
+				tileLayer1Sequences[i].CurrentChild.GetComponent<ObjectSequence>().setCurrentChildIndex(itemIndex);
 
 
 
 				ObjectSequence innerObjectSequence;
 
-				if (tmpRnd == 0)
+				if (symbol == 0)
 					innerObjectSequence = tilePair1.tilePair.gameObject.transform.GetChild (0).gameObject.GetComponent<ObjectSequence> ();
 				else
 					innerObjectSequence = tilePair1.tilePair.gameObject.transform.GetChild (1).gameObject.GetComponent<ObjectSequence> ();
 
-				innerObjectSequence.setCurrentChildIndex (tmpRndObjSeq + 1);
+				innerObjectSequence.setCurrentChildIndex (itemIndex + 1);
 
 			}
 		}
@@ -331,18 +313,18 @@ public class TileMahjong : MonoBehaviour
 			// tile below clickable.
 			if(controller2.layer==1 && gridLayer0[controller2.x][controller2.y].transform.childCount>0)
 			{
-				GameObject _cover=gridLayer0[controller2.x][controller2.y].transform.GetChild(0).gameObject;
-				_cover.GetComponent<TileController>().clickable=true;
-				_cover.GetComponent<BoxCollider2D>().enabled=true;
+				GameObject coveredTile=gridLayer0[controller2.x][controller2.y].transform.GetChild(0).gameObject;
+				coveredTile.GetComponent<TileController>().clickable=true;
+				coveredTile.GetComponent<BoxCollider2D>().enabled=true;
 			}
 
 			clickedTile.SetActive(false);
 
 			if(controller1.layer==1 &&gridLayer0[controller1.x][controller1.y].transform.childCount>0)
 			{
-				GameObject _cover=gridLayer0[controller1.x][controller1.y].transform.GetChild(0).gameObject;
-				_cover.GetComponent<TileController>().clickable=true;
-				_cover.GetComponent<BoxCollider2D>().enabled=true;
+				GameObject coveredTile=gridLayer0[controller1.x][controller1.y].transform.GetChild(0).gameObject;
+				coveredTile.GetComponent<TileController>().clickable=true;
+				coveredTile.GetComponent<BoxCollider2D>().enabled=true;
 			}
 
 

@@ -53,7 +53,7 @@ public class TileMahjongLevelManager : MainGameScript
 		{
 			if (currentLevel != null)
 				Destroy (currentLevel.gameObject);
-			currentLevel = Instantiate(levels[currentLevelIndex]) as TileMahjong;
+			currentLevel = Instantiate(levels[currentLevelIndex]);
 			currentLevel.gameObject.SetActive(true);
 			currentLevel.TileMahjongLevelDone += levelDone;
 			currentLevel.DoSound += DoSound;
