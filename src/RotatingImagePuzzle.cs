@@ -195,8 +195,8 @@ public class RotatingImagePuzzle : MainGameScript
 
 			// The clicked slot's index must equal the piece's index in imagePieces, so both must
 			// share the same order.
-			int rowIndex=System.Array.IndexOf(this.puzzleImagePieces[imageIndex].elements,target);
-			if (rowIndex==this.goodImagePieceIndex)
+			int slotIndex=System.Array.IndexOf(this.puzzleImagePieces[imageIndex].elements,target);
+			if (slotIndex==this.goodImagePieceIndex)
 			{
 				// This is the quaternion z component, not degrees. Upright gives 0, 90 degrees
 				// gives about 0.707 and 180 gives about 1. A limit of 0.1 allows roughly 11.5
@@ -207,7 +207,7 @@ public class RotatingImagePuzzle : MainGameScript
 
 					Debug.Log("GOOD CLICK");
 					this.sManager.Play(goodFXClip);
-					this.puzzleImagePieces[imageIndex][rowIndex].GetComponent<SpriteRenderer>().enabled=true;
+					this.puzzleImagePieces[imageIndex][slotIndex].GetComponent<SpriteRenderer>().enabled=true;
 					this.currentImagePiece.GetComponent<SpriteRenderer>().enabled=false;
 					NextPiece();
 				}else

@@ -96,10 +96,10 @@ public class TheIncredibleMachineLevelManager : MainGameScript
             addNextLevel();
         }
     }
-    private void levelDone(int index)
+    private void levelDone(int result)
     {
         canClick = false;
-        if (index > 0)
+        if (result > 0)
         {
             currentLevelIndex++;
         }

@@ -99,7 +99,7 @@ public class WhackAVolcano : MainGameScript
 	{
 		canClick = false;
 		takingPhoto = true;
-		GameObject pView = Instantiate (photoView) as GameObject;
+		GameObject pView = Instantiate (photoView);
 		pView.transform.position = target.transform.position;
 		pView.SetActive (true);
 		yield return new WaitForSeconds (0.5f);

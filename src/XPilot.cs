@@ -47,13 +47,13 @@ public class XPilot : MonoBehaviour
 
     void Start()
     {
-        foreach (ObjectSequence arrow in numbersToClick)
+        foreach (ObjectSequence number in numbersToClick)
         {
-            arrow.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += NumberClicked;
+            number.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += NumberClicked;
         }
-        foreach (ObjectSequence number in arrowsToClick)
+        foreach (ObjectSequence arrow in arrowsToClick)
         {
-            number.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += ArrowClicked;
+            arrow.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent += ArrowClicked;
         }
         bomb.gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += BombTriggerEntered;
 
@@ -88,10 +88,10 @@ public class XPilot : MonoBehaviour
     /// </summary>
     void BombTriggerEntered(ColliderEventSystem eventTarget, Collider2D other)
     {
-        ObjectSequence isCell = other.gameObject.GetComponent<ObjectSequence>();
-        if (isCell != null)
+        ObjectSequence cell = other.gameObject.GetComponent<ObjectSequence>();
+        if (cell != null)
         {
-            if (isCell.CurrentChildIndex != emptySequenceIndex && isCell.CurrentChildIndex != finishSequenceIndex)
+            if (cell.CurrentChildIndex != emptySequenceIndex && cell.CurrentChildIndex != finishSequenceIndex)
             {
                 // Stops the tween so BombMoveDone never runs for a bomb that has already exploded.
                 bomb.DOKill();
@@ -106,7 +106,7 @@ public class XPilot : MonoBehaviour
             }
             else //hit a blank grid
             {
-                isCell.CurrentChild.GetComponent<SpriteRenderer>().color = usedCellColor;
+                cell.CurrentChild.GetComponent<SpriteRenderer>().color = usedCellColor;
             }
         }
     }
@@ -202,7 +202,7 @@ public class XPilot : MonoBehaviour
     void MoveBomb()
     {
         string[] commandName = commandArrows[currentCommandCount].CurrentChild.name.Split('_');
-        int arrow = int.Parse(commandName[0]);
+        int stepMultiplier = int.Parse(commandName[0]);
         string orientation = commandName[2];
 
         switch (orientation)
@@ -210,7 +210,7 @@ public class XPilot : MonoBehaviour
             case "up":
                 // Rows grow downward, so up subtracts from bombX. The coordinate is updated before
                 // the bounds check, so a failed move leaves it out of range.
-                bombX -= ((int)commandNumbers[currentCommandCount].CurrentChildIndex + 1) * arrow;
+                bombX -= ((int)commandNumbers[currentCommandCount].CurrentChildIndex + 1) * stepMultiplier;
                 if (bombX >= 0)
                 {
                     GoodMoveBomb();
@@ -221,7 +221,7 @@ public class XPilot : MonoBehaviour
                 }
                 break;
             case "right":
-                bombY += ((int)commandNumbers[currentCommandCount].CurrentChildIndex + 1) * arrow;
+                bombY += ((int)commandNumbers[currentCommandCount].CurrentChildIndex + 1) * stepMultiplier;
                 // Uses the row's own length, so rows may differ in width.
                 if (bombY < grid[bombX].elements.Length)
                 {
@@ -233,7 +233,7 @@ public class XPilot : MonoBehaviour
                 }
                 break;
             case "down":
-                bombX += ((int)commandNumbers[currentCommandCount].CurrentChildIndex + 1) * arrow;
+                bombX += ((int)commandNumbers[currentCommandCount].CurrentChildIndex + 1) * stepMultiplier;
                 if (bombX < grid.Length)
                 {
                     GoodMoveBomb();
@@ -244,7 +244,7 @@ public class XPilot : MonoBehaviour
                 }
                 break;
             case "left":
-                bombY -= ((int)commandNumbers[currentCommandCount].CurrentChildIndex + 1) * arrow;
+                bombY -= ((int)commandNumbers[currentCommandCount].CurrentChildIndex + 1) * stepMultiplier;
                 if (bombY >= 0)
                 {
                     GoodMoveBomb();
@@ -385,9 +385,9 @@ public class XPilot : MonoBehaviour
         {
             number.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent -= NumberClicked;
         }
-        foreach (ObjectSequence number in arrowsToClick)
+        foreach (ObjectSequence arrow in arrowsToClick)
         {
-            number.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent -= ArrowClicked;
+            arrow.gameObject.GetOrAddComponent<SequenceMouseEvent>().MouseEvent -= ArrowClicked;
         }
         bomb.gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered -= BombTriggerEntered;
 

@@ -114,10 +114,10 @@ public class XPilotLevelManager : MainGameScript
         }
     }
 
-    void levelDone(int index)
+    void levelDone(int result)
     {
         canClick = false;
-        if (index > 0) //good
+        if (result > 0) //good
         {
             currentLevelIndex++;
             addNextLevel();
