@@ -9,7 +9,7 @@ namespace EduUtils.Visual
         public string sortingLayer;
 
         // Function returns the game object's renderer component
-        Renderer getMeshRenderer()
+        Renderer getRenderer()
         {
             return gameObject.GetComponent<Renderer>();
         }
@@ -18,8 +18,8 @@ namespace EduUtils.Visual
         {
             // An empty sortingLayer leaves the renderer's layer untouched. A Renderer must be on
             // the object.
-            if (getMeshRenderer().sortingLayerName != sortingLayer && sortingLayer != string.Empty)
-                getMeshRenderer().sortingLayerName = sortingLayer;
+            if (getRenderer().sortingLayerName != sortingLayer && sortingLayer != string.Empty)
+                getRenderer().sortingLayerName = sortingLayer;
         }
     }
 }
