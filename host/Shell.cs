@@ -225,17 +225,17 @@ public class Shell
             Type type = ps[i].ParameterType;
             values[i] = type.IsEnum ? Enum.Parse(type, args[i], true) : Convert.ChangeType(args[i], type, Inv);
         }
-        object result;
+        object returned;
         try
         {
-            result = method.Invoke(component, values);
+            returned = method.Invoke(component, values);
         }
         catch (TargetInvocationException e)
         {
             output.WriteLine(parts[1] + " threw " + e.InnerException.GetType().Name + ": " + e.InnerException.Message);
             return;
         }
-        output.WriteLine(method.ReturnType == typeof(void) ? parts[1] + " done" : parts[1] + " returned " + (result ?? "null"));
+        output.WriteLine(method.ReturnType == typeof(void) ? parts[1] + " done" : parts[1] + " returned " + (returned ?? "null"));
         Player.Step();
     }
 

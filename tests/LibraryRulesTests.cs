@@ -76,7 +76,8 @@ public class LibraryRulesTests
         GameObject cam = new GameObject("cam");
         cam.AddComponent<Camera>();
         List<string> seen = new List<string>();
-        GameObject a = Target("a", 0, seen), b = Target("b", 3, seen);
+        Target("a", 0, seen);
+        Target("b", 3, seen);
         MouseEventProccessor.Instance.captureMouseMouveEvents = true;
         Player.SetPointer(new Vector3(0, 0, 0));
         Player.Step();

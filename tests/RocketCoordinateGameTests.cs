@@ -24,8 +24,7 @@ public class RocketCoordinateGameTests
     [Fact]
     public void RightAnswersWin()
     {
-        string first = Board.answers[0].ToString();
-        Enter(first);
+        Enter(Board.answers[0].ToString());
         Assert.DoesNotContain("die(1)", play.Output);
         Enter(Board.answers[1].ToString());
         Assert.Equal(2, play.Count("sound good"));

@@ -73,7 +73,7 @@ public class BomberScene : SceneBuilder
                 BomberPad pad = Make("pad_" + x + "_" + y, row.transform, y, -x).AddComponent<BomberPad>();
                 pad.padSprite = Sequence("sprite", pad.transform, 3);
                 pad.padType = c == 'g' ? BomberPad.PadType.Green : c == 'x' ? BomberPad.PadType.Gray : BomberPad.PadType.Open;
-                pad.spawnHere = c == 'S' ? (BomberCharacter)bomber : c == 'E' ? enemy : null;
+                pad.spawnHere = c == 'S' ? bomber : c == 'E' ? enemy : null;
                 if (c == '*')
                 {
                     good.Add(pad);

@@ -45,9 +45,9 @@ public class WallEScene : SceneBuilder
             level.trashObjects[i] = Variants("trash_" + i, level.transform, 3 + 3 * i, -0.5f);
             Box(level.trashObjects[i].gameObject, 1, 1, true);
         }
-        level.trashCans = new GameObject[2];
-        level.trashCanCovers = new ObjectSequence[2];
-        for (int i = 0; i < 2; i++)
+        level.trashCans = new GameObject[Kinds.Length];
+        level.trashCanCovers = new ObjectSequence[Kinds.Length];
+        for (int i = 0; i < Kinds.Length; i++)
         {
             level.trashCans[i] = Make("bin_" + Kinds[i], level.transform, 10 + 4 * i, 0);
             Box(level.trashCans[i], 1.5f, 1.5f, true);
